@@ -1,0 +1,18 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class FingerLeft:MonoBehaviour{
+
+	public Animator anim;
+
+	public FingerLeft () {}
+
+	void Start(){
+		
+	}
+
+	void Update () {
+		anim.Play(Animator.StringToHash("swipeLeft"));
+	}
+
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ForestTutorial:MonoBehaviour{
+	public Animator knightAnim;
+	public Animator knightEffect;
+	public Animator slimeAnim;
+
+	int counter1;
+	int counter2;
+
+	public ForestTutorial () {}
+
+	void Start () {
+	}
+
+	void Update () {
+	}
+
+}

@@ -1,0 +1,19 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class GameCenterSetting : ScriptableObject {
+	[SerializeField]
+	private List<string> achievementList;
+	[SerializeField]
+	private List<string> leaderboardList;
+
+	public string GetAchievementId(int index)
+	{
+		return achievementList[index];
+	}
+
+	public string GetLeaderboardId(int index)
+	{
+		return leaderboardList[index];
+	}
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+using Garvevik;
+
+public class OpeningBack : MonoBehaviour {
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		if (Input.GetKeyDown (KeyCode.Escape)) {
+			SingletonMonoBehaviour<SoundPlayer>.Instance.PlaySE (8);
+			SystemManagerSingleton.pauseFlg = false;
+			SingletonMonoBehaviour<SoundPlayer>.Instance.FadeBGMTime (SoundPlayer.BgmFade.Out, 0.4f);
+			SingletonMonoBehaviour<CurtainManagerSingleton>.Instance.MoveScene ("Title"); 
+		}
+	}
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+using Garvevik;
+
+public class CSYesButton : MonoBehaviour
+{
+    // Use this for initialization
+    void Start()
+    {
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+    }
+
+    public void Click()
+    {
+        
+    }
+}

@@ -1,0 +1,31 @@
+using UnityEngine;
+using Garvevik;
+
+public class GameStartButton : MonoBehaviour
+{
+
+    public string nextScene;
+    public bool isEndless;
+    // Use this for initialization
+    void Start()
+    {
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+    }
+
+    public void Click()
+    {
+        if (isEndless)
+        {
+            SystemManagerSingleton.gameMode = GAMEMODE.ENDLESS;
+        }
+        else
+        {
+            SystemManagerSingleton.gameMode = GAMEMODE.NORMAL;
+        }
+        SingletonMonoBehaviour<CurtainManagerSingleton>.Instance.MoveScene(nextScene);
+    }
+}

@@ -1,0 +1,30 @@
+using UnityEngine;
+using System.Collections;
+using Garvevik;
+
+public class PolicyButton : MonoBehaviour {
+	public GameObject offlinePanel;
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+	public void Click(){
+		StartCoroutine ("delay");
+	}
+
+	IEnumerator delay(){
+		SingletonMonoBehaviour<SoundPlayer>.Instance.PlaySE (6);
+		yield return new WaitForSeconds (0.2f);
+		if (Application.internetReachability != NetworkReachability.NotReachable) {
+			Application.OpenURL (ServerManager.GetKiyakuURL());
+		} else {
+			offlinePanel.SetActive (true);
+			offlinePanel.transform.SetAsLastSibling ();
+		}
+	}
+}

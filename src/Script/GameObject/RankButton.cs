@@ -1,0 +1,19 @@
+using UnityEngine;
+using Garvevik;
+
+public class RankButton : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+	public void Click(){
+
+	}
+
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+using Garvevik;
+
+public class BadgeManager
+{
+}

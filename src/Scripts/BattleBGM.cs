@@ -1,0 +1,30 @@
+using UnityEngine;
+
+public class BattleBGM : MonoBehaviour {
+
+    // Use this for initialization
+    void Start () {
+
+        // staticでないBGM開始処理
+        if (!SystemManagerSingleton.isTutorial)
+        {
+            switch (SystemManagerSingleton.stageNo)
+            {
+                case 7:
+                    SoundPlayer.Instance.PlayBGMFade(1, Mathf.Epsilon);
+                    break;
+                default:
+                    SoundPlayer.Instance.PlayBGMFade(0, Mathf.Epsilon);
+                    break;
+            }
+        }
+        else
+        {
+            // Tutorial BGM
+            if (Application.loadedLevelName == "Stage")
+                SoundPlayer.Instance.PlayBGMFade(12, Mathf.Epsilon);
+            else if (Application.loadedLevelName == "TutorialA")
+                SoundPlayer.Instance.PlayBGMFade(12, Mathf.Epsilon);
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class MenuBGM : MonoBehaviour {
+
+    // Use this for initialization
+    void Start () {
+        SoundPlayer.Instance.PlayBGMFade(2, Mathf.Epsilon);
+    }
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}

@@ -1,0 +1,28 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class SlimeLeft:MonoBehaviour{
+
+	public Animator anim;
+	public RectTransform rect;
+	public GameObject finger;
+	bool moved;
+
+	public SlimeLeft () {}
+
+	void Start(){
+
+	}
+
+	void Update () {
+		if(finger.GetComponent<RectTransform>().anchoredPosition.x > 0){
+			rect.anchoredPosition3D = new Vector3(100,50);
+			moved = false;
+		}else if(!moved){
+			anim.Play(Animator.StringToHash("Left"));
+			rect.anchoredPosition3D = new Vector3(-100,50);
+			moved = true;
+		}
+	}
+
+}
