@@ -27,6 +27,7 @@ public class SoundPlayer : SingletonMonoBehaviour<SoundPlayer>
     public List<GameObject> seClip;
 
     public enum BgmFade { Idol, Out, In }
+    public enum BGM { Game1 = 0, Boss = 1, Operation = 2, CollabortionSEGame = 12 }
     public int BGMIndexInPlaying = -1;
 
     public SoundVolume volume;
@@ -281,7 +282,7 @@ public class SoundPlayer : SingletonMonoBehaviour<SoundPlayer>
     /// <param name="flag">1ならフェードアウト、2ならフェードイン</param>
     /// <param name="time">フェード時間</param>
     /// <param name="targetVol">目標音量</param>
-    public void FadeBGMTime(BgmFade flag, float time, float targetVol)
+    public void FadeBGMTime(BgmFade flag, float time, float targetVol = 0)
     {
         if (BGMIndexInPlaying == -1)
             return;
@@ -298,7 +299,7 @@ public class SoundPlayer : SingletonMonoBehaviour<SoundPlayer>
     /// <param name="flag">1ならフェードアウト、2ならフェードイン</param>
     /// <param name="time">フェード時間</param>
     /// <param name="targetVol">目標音量</param>
-    public void FadeBGMTime(int index, BgmFade flag, float time, float targetVol)
+    public void FadeBGMTime(int index, BgmFade flag, float time, float targetVol = 0)
     {
         if (index == -1)
             return;

@@ -2,6 +2,7 @@ using UnityEngine;
 
 public class InputManager : MonoBehaviour
 {
+	public enum Swipe { TOP = 0, BOTTOM, LEFT, RIGHT }
 	private enum SWIPEDIR
 	{
 		UP,

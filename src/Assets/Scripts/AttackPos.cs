@@ -125,6 +125,7 @@ public abstract class AttackPos : MonoBehaviour {
         this.y = y;
         this.dir = dir;
     }
+    protected float BLOCKSIZE { get { return _parent.rect.width / 6; } }
     protected Vector2 ConvertPosition(Vector2 uvPos)
     {
         return new Vector2(_parent.rect.width * ((uvPos.x - 0.5f) / 6) - _parent.rect.width / 2, _parent.rect.height * ((uvPos.y - 0.5f) / 6) - _parent.rect.height / 2);

@@ -191,6 +191,10 @@ public class SystemManagerSingleton : SingletonMonoBehaviour<SystemManagerSingle
 		isSwipeReverse = SaveDataManager.GetBool("isSwipeReverse", false);
 		bgmFlg = SaveDataManager.GetBool("bgmFlg",true);
 		seFlg = SaveDataManager.GetBool("seFlg",true);
+		clearCount = SaveDataManager.GetInt("clearCount", 0);
+		for (int i = 0; i < extraClearFlg.Length; i++) {
+			extraClearFlg[i] = SaveDataManager.GetInt(i + "extraClearFlg", 0) == 1;
+		}
 
         if (!string.IsNullOrEmpty(userID))
         {
@@ -279,7 +283,6 @@ public class SystemManagerSingleton : SingletonMonoBehaviour<SystemManagerSingle
 		actualList.Add("闪避游戏界先锋", "ACHIEVEMENT_ID_33");
 		actualList.Add("职业・闪避游戏玩家", "ACHIEVEMENT_ID_34");
 		actualList.Add("闪避游戏", "ACHIEVEMENT_ID_35");
-		actualList.Add("闪避游戏", "ACHIEVEMENT_ID_36");
 	}
 
 	/// <summary>

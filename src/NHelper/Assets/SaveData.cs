@@ -65,7 +65,7 @@ namespace Garvevik
 			ObscuredPrefs.SetInt(key, value);
 		}
 		
-		public static int GetInt(string key, int defaultValue)
+		public static int GetInt(string key, int defaultValue = 0)
 		{
 			return ObscuredPrefs.GetInt(key, defaultValue);
 		}

@@ -1,0 +1,189 @@
+// The scene setups: each scene name the game loads builds the objects its scripts expect, with their
+// public and [SerializeField] fields filled and each Button wired to its handler, as the Unity scenes did.
+// They are data for the scripts: no game rule lives here.
+using System;
+using System.Collections.Generic;
+using Garvevik;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityStandIn;
+
+namespace SlimePlayer
+{
+	public static partial class Scenes
+	{
+		/// Build order (Application.loadedLevel); StatusCheck skips level 8, the Maintenance scene.
+		public static readonly string[] Names = { "Splash", "Title", "Story", "TutorialA", "TutorialB", "TutorialC", "StageSelect", "Stage", "Maintenance" };
+
+		static readonly Dictionary<string, Action> setups = new Dictionary<string, Action>
+		{
+			{ "Splash", Splash }, { "Title", Title },
+		};
+
+		public static bool Build(string name)
+		{
+			Action a;
+			if (!setups.TryGetValue(name, out a)) { Engine.Print("scene " + name + " has no setup"); return false; }
+			a();
+			return true;
+		}
+
+		/// The Resources assets the scripts load by path.
+		public static void Assets()
+		{
+			Engine.BeginBuild();
+			var splash = ScriptableObject.CreateInstance<SplashSetting>();
+			splash.TitleSceneName = "Title";
+			Resources.Register("SplashSetting", splash);
+			Resources.Register("Prefab/Dialog", B.Prefab("Dialog", g =>
+			{
+				B.Add<DialogManager>(g, d =>
+				{
+					d.titleText = B.Text("Title", g.transform);
+					d.messageText = B.Text("Message", g.transform);
+					d.button1 = B.Button("Button1", g.transform);
+					d.buttonLabel1 = B.Text("Label", d.button1.transform);
+					d.button2 = B.Button("Button2", g.transform);
+					d.buttonLabel2 = B.Text("Label", d.button2.transform);
+				});
+			}));
+			Engine.EndBuild();
+		}
+
+		static readonly string[] bgmNames = { "stage", "boss", "menu", "3", "4", "story", "title", "result", "clear", "fail", "10", "11", "tutorial" };
+
+		/// The singletons every scene holds; the copies in a later scene destroy themselves.
+		static void Common()
+		{
+			new GameObject("Camera").AddComponent<Camera>();
+			GameObject sys = B.Obj("SystemManager");
+			B.Add<SystemManagerSingleton>(sys, s => s.InputManagerPrefab = B.Prefab("InputManager", g => g.AddComponent<InputManager>(), false));
+			B.Add<StatusCheck>(sys);
+			B.Add<CyPush>(sys);
+			B.Add<PushScheduler>(sys);
+
+			GameObject sound = B.Obj("SoundPlayer");
+			B.Add<SoundPlayer>(sound, s =>
+			{
+				s.bgmClip = new List<GameObject>();
+				for (int i = 0; i < bgmNames.Length; i++)
+					s.bgmClip.Add(Clip("bgm" + i + "_" + bgmNames[i], sound.transform));
+				s.seClip = new List<GameObject>();
+				for (int i = 0; i <= 40; i++)
+					s.seClip.Add(Clip("se" + i, sound.transform));
+			});
+			GameObject soundManager = B.Obj("SoundManager");
+			B.Add<SoundManager>(soundManager, m => m.audioListener = soundManager.AddComponent<AudioListener>());
+			B.Add<MuteModeListener>(soundManager);
+
+			GameObject curtain = B.UI("Curtain");
+			curtain.AddComponent<Canvas>();
+			B.Add<Image>(curtain);
+			B.Add<CurtainManagerSingleton>(curtain);
+			B.Add<SocialManager>(B.Obj("SocialManager"));
+			B.Add<ServerManager>(B.Obj("ServerManager"));
+			B.Add<GarvevikSystem>(B.Obj("GarvevikSystem"));
+
+			B.Add<Canvas>(B.UI("Canvas", B.UI("UGUIRootObject").transform));
+		}
+
+		static GameObject Clip(string name, Transform parent)
+		{
+			GameObject g = B.Obj(name, parent);
+			B.Add<AudioSource>(g, a => a.clip = new AudioClip { name = name });
+			return g;
+		}
+
+		static void Splash()
+		{
+			new GameObject("Camera").AddComponent<Camera>();
+			GameObject logo = B.Obj("SplashLogo");
+			logo.AddComponent<SpriteRenderer>().sprite = B.Sprite("logo");
+			logo.AddComponent<SplashManager>();
+		}
+
+		/// An Animator whose bool "isHide" follows the panel: true while hidden (the panel is then inactive).
+		static Animator HidingPanel(GameObject panel)
+		{
+			Animator a = panel.AddComponent<Animator>();
+			a.SetBool("isHide", !panel.activeSelf);
+			return a;
+		}
+		static void Show(GameObject panel, bool on)
+		{
+			panel.SetActive(on);
+			panel.GetComponent<Animator>().SetBool("isHide", !on);
+		}
+
+		static void Title()
+		{
+			Common();
+			Transform canvas = B.UI("TitleCanvas").transform;
+			canvas.gameObject.AddComponent<Canvas>();
+			canvas.gameObject.AddComponent<CanvasManager>();
+			B.Image("Background", canvas);
+			GameObject cloud = B.Image("Cloud", canvas).gameObject;
+			B.Add<MoveCloud>(cloud, m => m.rect = (RectTransform)cloud.transform);
+			B.Image("TitleLogo", canvas);
+			B.Add<TitleME>(B.Obj("TitleME"));
+			B.Add<ShowVersion>(B.Obj("ShowVersion"), s => s.version = B.Text("Version", canvas));
+			B.Add<ShowUserID>(B.Obj("ShowUserID"), s => s.userID = B.Text("UserID", canvas));
+
+			GameObject offline = B.UI("OfflinePanel", canvas, false);
+			B.Text("Message", offline.transform, "网络连接失败");
+			B.Button("OfflineCloseButton", offline.transform).onClick.AddListener(() => offline.SetActive(false));
+
+			Button start = B.Button("StartButton", canvas);
+			start.onClick.AddPersistentListener(B.Add<TitleStartButton>(start.gameObject), "Click");
+
+			// ロゴ: パブリッシャーとデベロッパー
+			TitleLogoObjectManager logos = B.Add<TitleLogoObjectManager>(B.UI("Logos", canvas), l => l.offlinePanel = offline);
+			Button dortedor = B.Button("DortedorButton", logos.transform, logos, "ButtonDortedorAct");
+			dortedor.onClick.AddPersistentListener(B.Add<DortedorClick>(dortedor.gameObject), "Click");
+			Button garvevik = B.Button("GarvevikButton", logos.transform, logos, "ButtonGarvevikAct");
+			garvevik.onClick.AddPersistentListener(B.Add<GarvevikClick>(garvevik.gameObject), "Click");
+
+			// 設定パネル
+			GameObject config = B.UI("ConfigPanel", canvas, false);
+			HidingPanel(config);
+			B.Button("ConfigButton", canvas).onClick.AddListener(() => Show(config, true));
+			Button close = B.Button("ConfigCloseButton", config.transform);
+			close.onClick.AddListener(() => Show(config, false));
+			Button bgm = B.Button("BgmButton", config.transform);
+			bgm.onClick.AddPersistentListener(B.Add<BgmButton>(bgm.gameObject, x => x.buttonSprite = B.Sprites("bgm_on", "bgm_off")), "Click");
+			Button se = B.Button("SeButton", config.transform);
+			se.onClick.AddPersistentListener(B.Add<SeButton>(se.gameObject, x => x.buttonSprite = B.Sprites("se_on", "se_off")), "Click");
+			Button login = B.Button("LoginButton", config.transform);
+			login.onClick.AddPersistentListener(B.Add<GooglePlayLogin>(login.gameObject, x => x.button = login), "Click");
+			Button actual = B.Button("AchievementButton", config.transform);
+			actual.onClick.AddPersistentListener(B.Add<Actual>(actual.gameObject), "Click");
+			Button board = B.Button("LeaderboardButton", config.transform);
+			board.onClick.AddPersistentListener(B.Add<LeaderBoard>(board.gameObject), "Click");
+			Button review = B.Button("ReviewButton", config.transform);
+			review.onClick.AddPersistentListener(B.Add<ReviewButton>(review.gameObject, x => x.offlinePanel = offline), "Click");
+			Button policy = B.Button("PolicyButton", config.transform);
+			policy.onClick.AddPersistentListener(B.Add<PolicyButton>(policy.gameObject, x => x.offlinePanel = offline), "Click");
+			Button copyright = B.Button("CopyRightButton", config.transform);
+			copyright.onClick.AddPersistentListener(B.Add<CopyRightButton>(copyright.gameObject, x => x.offlinePanel = offline), "Click");
+
+			// サポート
+			GameObject cs = B.UI("CSPopUp", canvas, false);
+			B.Text("Message", cs.transform, "联系我们");
+			Button csOpen = B.Button("CSPopUpButton", config.transform);
+			csOpen.onClick.AddPersistentListener(B.Add<CSPopUpButton>(csOpen.gameObject, x => x.CSPopUp = cs), "Click");
+			Button csSend = B.Button("CSButton", cs.transform);
+			csSend.onClick.AddPersistentListener(B.Add<CSButton>(csSend.gameObject, x => x.offlinePanel = offline), "Click");
+			B.Button("CSCloseButton", cs.transform).onClick.AddListener(() => cs.SetActive(false));
+
+			// 終了確認
+			GameObject quit = B.UI("QuitPanel", canvas, false);
+			B.Text("Message", quit.transform, "要退出游戏吗？");
+			Button yes = B.Button("BackYesButton", quit.transform);
+			yes.onClick.AddPersistentListener(B.Add<BackYesButton>(yes.gameObject), "OnClick");
+			Button no = B.Button("BackNoButton", quit.transform);
+			no.onClick.AddPersistentListener(B.Add<BackNoButton>(no.gameObject, x => x.quitPanel = quit), "OnClick");
+
+			B.Add<TitleBack>(B.Obj("TitleBack"), t => { t.configPanel = config; t.closeButton = close; t.quitPanel = quit; t.CSPanel = cs; });
+		}
+	}
+}

@@ -1,0 +1,5 @@
+// isTapped がタップを伝える相手
+public interface TapAreaInterface
+{
+	void TappedArea();
+}

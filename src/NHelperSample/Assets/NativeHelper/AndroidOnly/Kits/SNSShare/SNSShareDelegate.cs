@@ -1,0 +1,5 @@
+namespace Garvevik
+{
+	// 画像の保存を待ってから呼ぶシェア処理
+	public delegate void SNSShareDelegate();
+}

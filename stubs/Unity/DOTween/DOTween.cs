@@ -1,0 +1,5 @@
+// Stand-in for DOTween: the game only names its namespace.
+namespace DG.Tweening
+{
+	class Namespace { }
+}
