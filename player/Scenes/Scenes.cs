@@ -17,7 +17,7 @@ namespace SlimePlayer
 
 		static readonly Dictionary<string, Action> setups = new Dictionary<string, Action>
 		{
-			{ "Splash", Splash }, { "Title", Title },
+			{ "Splash", Splash }, { "Title", Title }, { "Maintenance", Maintenance },
 		};
 
 		public static bool Build(string name)
@@ -184,6 +184,19 @@ namespace SlimePlayer
 			no.onClick.AddPersistentListener(B.Add<BackNoButton>(no.gameObject, x => x.quitPanel = quit), "OnClick");
 
 			B.Add<TitleBack>(B.Obj("TitleBack"), t => { t.configPanel = config; t.closeButton = close; t.quitPanel = quit; t.CSPanel = cs; });
+		}
+	
+		static void Maintenance()
+		{
+			Common();
+			Transform canvas = B.UI("MaintenanceCanvas").transform;
+			canvas.gameObject.AddComponent<Canvas>();
+			canvas.gameObject.AddComponent<CanvasManager>();
+			B.Add<Mainenance>(B.Obj("Mainenance"), m => m.errText = B.Text("ErrorText", canvas));
+			Button yes = B.Button("MaintainYesButton", canvas);
+			Button no = B.Button("MaintainNoButton", canvas);
+			yes.onClick.AddPersistentListener(B.Add<MaintainYesButton>(yes.gameObject, y => { y.text = B.Text("Label", yes.transform); y.button = yes; y.rect = (RectTransform)yes.transform; y.cancel = no.gameObject; }), "Click");
+			no.onClick.AddPersistentListener(B.Add<MaintainNoButton>(no.gameObject, n => { n.text = B.Text("Label", no.transform); n.button = no; n.rect = (RectTransform)no.transform; n.yes = yes.gameObject; }), "Click");
 		}
 	}
 }

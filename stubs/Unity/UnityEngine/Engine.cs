@@ -220,13 +220,19 @@ namespace UnityStandIn
 
 		public static void EndOfFrame()
 		{
-			foreach (var d in destroys.ToArray())
-				if (d.Value <= Time.time + 1e-4f) { destroys.Remove(d); DestroyNow(d.Key); }
+			DestroyDue();
 			if (pendingScene != null)
 			{
 				string s = pendingScene; pendingScene = null;
 				LoadNow(s);
+				DestroyDue();  // what the new scene's Awake destroyed is gone before its first frame
 			}
+		}
+
+		static void DestroyDue()
+		{
+			foreach (var d in destroys.ToArray())
+				if (d.Value <= Time.time + 1e-4f) { destroys.Remove(d); DestroyNow(d.Key); }
 		}
 
 		// ---- scenes ----
@@ -514,7 +520,7 @@ namespace UnityEngine
 		{
 			if (waitFor is WaitForSeconds) return Time.time + 1e-4f >= until;
 			if (waitFor is Coroutine) return ((Coroutine)waitFor).done;
-			if (waitFor is WWW) return ((WWW)waitFor).isDone;
+			if (waitFor is WWW) { ((WWW)waitFor).WaitDone(); return true; }  // the player waits for the answer between frames
 			return true;
 		}
 	}
