@@ -58,7 +58,6 @@ namespace SlimePlayer
 			Application.persistentDataPath = DataDir;
 			Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 			Garvevik.ServerManager.ServerURL = Server.EndsWith("/") ? Server : Server + "/";
-			Social.Active = null;
 			Scenes.Assets();
 			if (Stage != null)
 			{

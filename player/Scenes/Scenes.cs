@@ -17,7 +17,7 @@ namespace SlimePlayer
 
 		static readonly Dictionary<string, Action> setups = new Dictionary<string, Action>
 		{
-			{ "Splash", Splash }, { "Title", Title }, { "Maintenance", Maintenance },
+			{ "Splash", Splash }, { "Title", Title }, { "Maintenance", Maintenance }, { "Story", Story }, { "StageSelect", StageSelect },
 		};
 
 		public static bool Build(string name)
@@ -197,6 +197,129 @@ namespace SlimePlayer
 			Button no = B.Button("MaintainNoButton", canvas);
 			yes.onClick.AddPersistentListener(B.Add<MaintainYesButton>(yes.gameObject, y => { y.text = B.Text("Label", yes.transform); y.button = yes; y.rect = (RectTransform)yes.transform; y.cancel = no.gameObject; }), "Click");
 			no.onClick.AddPersistentListener(B.Add<MaintainNoButton>(no.gameObject, n => { n.text = B.Text("Label", no.transform); n.button = no; n.rect = (RectTransform)no.transform; n.yes = yes.gameObject; }), "Click");
+		}
+	
+		/// Each of the 10 stories: placeholder messages that page, change the picture, play an SE and change the BGM.
+		static StoryManager.MessageList[] Stories()
+		{
+			var stories = new StoryManager.MessageList[10];
+			for (int s = 0; s < stories.Length; s++)
+			{
+				Sprite first = B.Sprite("story" + s + "_a"), second = B.Sprite("story" + s + "_b");
+				stories[s] = new StoryManager.MessageList { messagelist = new[] {
+					new StoryManager.Message { chara = "", text = "故事" + s + "：第一页", image = first, se = SEID.se_NONE, bgm = (BGMID)5 },
+					new StoryManager.Message { chara = "史莱姆", text = "故事" + s + "：第二页", image = first, se = (SEID)14, bgm = (BGMID)5 },
+					new StoryManager.Message { chara = "骑士", text = "故事" + s + "：第三页", image = second, se = SEID.se_NONE, bgm = (BGMID)2, delayTime = 1 },
+				} };
+			}
+			return stories;
+		}
+
+		static void Story()
+		{
+			Common();
+			Transform canvas = B.UI("StoryCanvas").transform;
+			canvas.gameObject.AddComponent<Canvas>();
+			canvas.gameObject.AddComponent<CanvasManager>();
+			B.Add<StoryBGM>(B.Obj("StoryBGM"));
+			GameObject story = B.Obj("StoryManager");
+			Image image = B.Image("ImageBoard", canvas);
+			Image slime = B.Image("SlimeBoard", canvas, false);
+			GameObject black = B.Image("BlackBoard", canvas, false).gameObject;
+			GameObject box = B.Image("MessageBox", canvas, false).gameObject;
+			Text chara = B.Text("Name", box.transform);
+			Text msg = B.Text("Message", box.transform);
+			GameObject wait = B.Image("MessageWait", box.transform).gameObject;
+			Button onoff = B.Button("MsgBoxOnOffButton", canvas);
+			onoff.onClick.AddPersistentListener(B.Add<OpeningMsbBoxOnOff>(onoff.gameObject, o => { o.msgBox = box; o.image = onoff.GetComponent<Image>(); o.on = B.Sprite("box_on"); o.off = B.Sprite("box_off"); }), "Click");
+			B.Add<StoryManager>(story, m =>
+			{
+				m.story = Stories();
+				m.messageWait = wait; m.charName = chara.gameObject; m.msg = msg.gameObject; m.msgBox = box; m.msgonoffButton = onoff.gameObject;
+				m.imageBoard = image.gameObject; m.slimeBoard = slime.gameObject; m.blackBoard = black;
+			});
+			B.Add<isTapped>(B.Image("TapArea", canvas).gameObject, t => t.manager = story);
+			Button skip = B.Button("SkipButton", canvas);
+			skip.onClick.AddPersistentListener(B.Add<SkipButton>(skip.gameObject), "OnClick");
+			if (SystemManagerSingleton.stageNo == 0) B.Add<OpeningBack>(B.Obj("OpeningBack"));
+			else B.Add<StoryBack>(B.Obj("StoryBack"));
+		}
+	
+		static Button Panel(string name, Transform canvas, out GameObject panel)
+		{
+			GameObject p = panel = B.UI(name, canvas, false);
+			Button close = B.Button("CloseButton", p.transform);
+			close.onClick.AddListener(() => p.SetActive(false));
+			return close;
+		}
+
+		static void StageSelect()
+		{
+			Common();
+			Transform canvas = B.UI("StageSelectCanvas").transform;
+			canvas.gameObject.AddComponent<Canvas>();
+			canvas.gameObject.AddComponent<CanvasManager>();
+			B.Add<MenuBGM>(B.Obj("MenuBGM"));
+			Transform map = B.Image("Map", canvas).transform;
+			GameObject left = B.Image("LeftArrow", canvas).gameObject, right = B.Image("RightArrow", canvas).gameObject;
+
+			GameObject movie, ranking, locked;
+			Button movieClose = Panel("MovieConfigPanel", canvas, out movie);
+			Button rankingClose = Panel("RankingPanel", canvas, out ranking);
+			Button lockedClose = Panel("ExtraLockedPanel", canvas, out locked);
+			B.Text("Message", locked.transform, "通关本章后开放");
+
+			// 章のポップアップ
+			GameObject selectPanel = B.UI("SelectPanel", canvas);
+			GameObject popup = B.UI("SelectPopup", selectPanel.transform, false);
+			SelectPanelManager select = B.Add<SelectPanelManager>(selectPanel);
+			select.popup = popup;
+			select.stageButtons = new Button[6];
+			for (int i = 0; i < 6; i++)
+			{
+				select.stageButtons[i] = B.Button("Stage" + (i + 1), popup.transform);
+				select.stageButtons[i].onClick.AddPersistentListener(select, "SelectStage", i);
+				B.Add<PlaySE>(select.stageButtons[i].gameObject, p => p.se = SEID.se_button);
+			}
+			foreach (bool endless in new[] { false, true })
+			{
+				Button start = B.Button(endless ? "EndlessStartButton" : "GameStartButton", popup.transform);
+				start.onClick.AddPersistentListener(B.Add<GameStartButton>(start.gameObject, g => { g.nextScene = "Stage"; g.isEndless = endless; }), "Click");
+				B.Add<PuniButtonEvent>(start.gameObject, p => { p.rect = (RectTransform)start.transform; p.button = start; });
+			}
+			Button extra = B.Button("NormalExtraSwitchButton", popup.transform);
+			select.switchButton = B.Add<NormalExtraSwitchButton>(extra.gameObject, n => { n.image = extra.GetComponent<Image>(); n.extraLockedPanel = locked; n.rectTransform = (RectTransform)extra.transform; });
+			extra.onClick.AddPersistentListener(select.switchButton, "Click");
+			B.Add<NoMoveButtonEvent>(extra.gameObject, n => n.button = extra);
+			Button rank = B.Button("DisplayRankingButton", popup.transform);
+			DisplayRankingButton display = B.Add<DisplayRankingButton>(rank.gameObject);
+			rank.onClick.AddListener(() => ranking.SetActive(true));
+			Button close = B.Button("CloseButton", popup.transform, select, "Down");
+			close.onClick.AddPersistentListener(B.Add<CloseButton>(close.gameObject), "Click");
+
+			// 地図の上の章ボタン、スタンプ、矢印
+			for (int n = 0; n < 8; n++)
+			{
+				int no = n;
+				Button chapter = B.Button("Chapter" + (n + 1), map);
+				// TreeButtonEvent の後に StageButtonAction: 未開放の章を閉じたままにするのが後から動く
+				B.Add<TreeButtonEvent>(chapter.gameObject, t => { t.rect = (RectTransform)chapter.transform; t.button = chapter; });
+				chapter.onClick.AddPersistentListener(B.Add<StageButtonAction>(chapter.gameObject, s => s.stageNo = no), "Click");
+				chapter.onClick.AddPersistentListener(select, "ForceUP");
+				chapter.onClick.AddPersistentListener(display, "OnClick");
+				B.Add<StampManager>(B.Image("Stamp" + (n + 1), map).gameObject, s => s.stageNo = no);
+				if (n > 0) B.Add<VectorManager>(B.Image("Vector" + n, map).gameObject, v => v.stageNo = no);
+			}
+
+			Button back = B.Button("BackButton", canvas);
+			back.onClick.AddPersistentListener(B.Add<ButtonAction>(back.gameObject, a => a.nextScene = "Title"), "Click");
+			B.Add<PuniButtonEvent>(back.gameObject, p => { p.rect = (RectTransform)back.transform; p.button = back; });
+			B.Add<StageSelectBack>(B.Obj("StageSelectBack"), s =>
+			{
+				s.rectTransformComponent = (RectTransform)map; s.movieConfigPanel = movie; s.rankingPanel = ranking; s.extraLockedPanel = locked;
+				s.movieConfigPanelClose = movieClose; s.rankingPanelClose = rankingClose; s.extraLockedPanelClose = lockedClose;
+				s.selectPanel = selectPanel; s.selectPopup = popup; s.closeButton = close; s.backButton = back; s.leftArrow = left; s.rightArrow = right;
+			});
 		}
 	}
 }

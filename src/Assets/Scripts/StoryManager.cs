@@ -238,7 +238,7 @@ public class StoryManager : MonoBehaviour,TapAreaInterface {
 		BGMID bgmID = story [storySelector].messagelist [storyStatus + 1].bgm;
 		yield return new WaitForSeconds ( (int)story[storySelector].messagelist [storyStatus + 1].delayTime );
 		if ( bgmID != BGMID.bgm_none) {
-			SingletonMonoBehaviour<SoundPlayer>.Instance.PlayBGMFade ((int)story [storySelector].messagelist [storyStatus + 1].bgm, 0.5f , -1 , true );
+			SingletonMonoBehaviour<SoundPlayer>.Instance.PlayBGMFade ((int)bgmID, 0.5f , -1 , true );
 		} else {
 			SingletonMonoBehaviour<SoundPlayer>.Instance.FadeBGMTime ( SoundPlayer.BgmFade.Out, 0.5f );
 

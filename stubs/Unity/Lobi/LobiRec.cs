@@ -6,6 +6,7 @@ public static class LobiRec
 	/// Whether this device can record (the player or a test may turn it off).
 	public static bool Supported = true;
 	static bool capturing, paused;
+	internal static void Reset() { Supported = true; capturing = false; paused = false; }
 	public static bool IsSupported() { return Supported; }
 	public static void StartCapturing() { capturing = true; paused = false; Engine.Print("lobi: start"); }
 	public static void StopCapturing() { capturing = false; paused = false; Engine.Print("lobi: stop"); }

@@ -40,10 +40,16 @@ namespace UnityStandIn
 		/// Forgets every object and clock: a fresh engine (tests start each case with it).
 		public static void Reset()
 		{
+			foreach (GameObject g in objects)  // what a script still holds of the last run is gone (Unity's null)
+			{
+				g.destroyed = true;
+				foreach (Component c in g.components) c.destroyed = true;
+			}
 			objects.Clear(); coroutines.Clear(); invokes.Clear(); destroys.Clear();
 			suspended = 0; pendingScene = null; Quit = false; frameCount = 0;
 			Time.time = 0; Time.deltaTime = 0; Time.timeScale = 1;
 			Input.Reset(); Application.loadedLevelName = ""; AudioListener.volume = 1;
+			Social.Active = null; GooglePlayGames.PlayGamesPlatform.instance = null; LobiRec.Reset();
 		}
 
 		public static void Print(string line) { Out.WriteLine(line); Out.Flush(); }

@@ -13,18 +13,21 @@ namespace UnityEngine.Events
 	{
 		/// Listeners saved with the scene: a target object and a method name, as the inspector sets them.
 		protected List<KeyValuePair<Object, string>> persistent = new List<KeyValuePair<Object, string>>();
-		public void AddPersistentListener(Object target, string method) { persistent.Add(new KeyValuePair<Object, string>(target, method)); }
+		protected List<object> arguments = new List<object>();
+		public void AddPersistentListener(Object target, string method) { AddPersistentListener(target, method, null); }
+		/// A listener with its one argument fixed in the inspector (an int, a string...).
+		public void AddPersistentListener(Object target, string method, object argument) { persistent.Add(new KeyValuePair<Object, string>(target, method)); arguments.Add(argument); }
 		public int GetPersistentEventCount() { return persistent.Count; }
 		public string GetPersistentMethodName(int i) { return persistent[i].Value; }
 		protected void InvokePersistent(object[] args)
 		{
-			foreach (var p in persistent.ToArray())
-				if (p.Key) Engine.Call(p.Key, p.Value, args);
+			for (int i = 0; i < persistent.Count; i++)
+				if (persistent[i].Key) Engine.Call(persistent[i].Key, persistent[i].Value, arguments[i] != null ? new[] { arguments[i] } : args);
 		}
 		internal UnityEventBase CloneWith(Func<object, object> map)
 		{
 			var n = (UnityEventBase)Activator.CreateInstance(GetType());
-			foreach (var p in persistent) n.persistent.Add(new KeyValuePair<Object, string>((Object)map(p.Key), p.Value));
+			for (int i = 0; i < persistent.Count; i++) n.AddPersistentListener((Object)map(persistent[i].Key), persistent[i].Value, arguments[i]);
 			return n;
 		}
 		public void RemoveAllListeners() { Clear(); }
