@@ -1,12 +1,34 @@
-// Prints the board of a running stage for `show`: the slime's cell, the enemies and the attacked cells.
+// Prints the board of a running stage for `show`: the slime's cell, the enemies, the gimmicks and the attacked cells.
+using System.Collections.Generic;
 using System.IO;
+using UnityEngine;
 
 namespace SlimePlayer
 {
 	public static class Board
 	{
+		static string Cell(Vector2 uv) { return "(" + uv.x.ToString("0.#") + "," + uv.y.ToString("0.#") + ")"; }
+
 		public static void Show(TextWriter o)
 		{
+			foreach (A_Player p in Object.FindObjectsOfType<A_Player>())
+				o.WriteLine("board: slime " + Cell(p.GetNowUvPos()) + " " + p.GetNormalStatus() + (p.GetDeadStatus() != DEADSTATUS.NONE ? " dead by " + p.GetDeadStatus() : ""));
+			foreach (Actor a in Object.FindObjectsOfType<Actor>())
+				if (!(a is A_Player))
+					o.WriteLine("board: " + a.GetActorType() + " " + Cell(a.GetNowUvPos()) + " " + a.GetMoveStatus() + " " + a.GetAttackStatus());
+			foreach (GimickBase g in Object.FindObjectsOfType<GimickBase>())
+				o.WriteLine("board: gimmick " + g.GetType() + " " + Cell(g.GetNowUvPos()));
+			foreach (AttackManager m in Object.FindObjectsOfType<AttackManager>())
+			{
+				o.WriteLine("board: enemies left " + SystemManagerSingleton.EnemyNum);
+				bool[] hit = m.GetAttackingFlag();
+				var cells = new List<string>();
+				for (int i = 0; i < hit.Length; i++) if (hit[i]) cells.Add("(" + (i % 6 + 1) + "," + (i / 6 + 1) + ")");
+				var warned = new List<string>();
+				foreach (AttackPos ap in m.GetAttackPosList())
+					foreach (Vector2 c in ap.GetWarningPos()) warned.Add(Cell(c));
+				o.WriteLine("board: attacked " + string.Join(" ", cells) + (warned.Count > 0 ? " | warned " + string.Join(" ", warned) : ""));
+			}
 		}
 	}
 }

@@ -53,6 +53,17 @@ namespace SlimePlayer
 			return b;
 		}
 
+		/// Fills a serialized field by name, [SerializeField] protected ones included (as the inspector does).
+		public static T Set<T>(T target, string field, object value) where T : Component
+		{
+			for (Type t = target.GetType(); t != null; t = t.BaseType)
+			{
+				System.Reflection.FieldInfo f = t.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
+				if (f != null) { f.SetValue(target, value); return target; }
+			}
+			throw new ArgumentException(target.GetType().Name + " has no field " + field);
+		}
+
 		public static Sprite Sprite(string name) { return new Sprite { name = name }; }
 		public static Sprite[] Sprites(params string[] names) { return Array.ConvertAll(names, Sprite); }
 		public static TextAsset TextAsset(string name, string text) { return new TextAsset(text) { name = name }; }

@@ -209,6 +209,7 @@ public class TutorialManagerA:MonoBehaviour,TapAreaInterface{
 				SystemManagerSingleton.pauseFlg = false;
 				SystemManagerSingleton.playerPauseFlag = false;
 				MoveScene("TutorialB");
+				tutorialStatus++;
 				break;
 		}
 		tapped = false;

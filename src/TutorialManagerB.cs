@@ -153,6 +153,7 @@ public class TutorialManagerB:MonoBehaviour,TapAreaInterface{
 				SystemManagerSingleton.playerPauseFlag = false;
 
 				MoveScene("TutorialC");
+				tutorialStatus++;
 				break;
 		}
 		tapped = false;

@@ -18,6 +18,7 @@ namespace SlimePlayer
 		static readonly Dictionary<string, Action> setups = new Dictionary<string, Action>
 		{
 			{ "Splash", Splash }, { "Title", Title }, { "Maintenance", Maintenance }, { "Story", Story }, { "StageSelect", StageSelect },
+			{ "TutorialA", TutorialA }, { "TutorialB", TutorialB }, { "TutorialC", TutorialC },
 		};
 
 		public static bool Build(string name)
@@ -320,6 +321,168 @@ namespace SlimePlayer
 				s.movieConfigPanelClose = movieClose; s.rankingPanelClose = rankingClose; s.extraLockedPanelClose = lockedClose;
 				s.selectPanel = selectPanel; s.selectPopup = popup; s.closeButton = close; s.backButton = back; s.leftArrow = left; s.rightArrow = right;
 			});
+		}
+	
+		/// The 6x6 board (600 x 600: a cell is 100) on its background.
+		static RectTransform BoardOn(Transform canvas, out GameObject bg)
+		{
+			bg = B.Image("BG", canvas).gameObject;
+			RectTransform board = (RectTransform)B.Image("Stage", canvas).transform;
+			board.sizeDelta = new Vector2(600, 600);
+			return board;
+		}
+
+		/// The slime with the parts A_Player reads: image, animator, count-down text and frame, ivy taps, aura.
+		static T Slime<T>(RectTransform board) where T : A_Player
+		{
+			GameObject g = B.Image("Player", board).gameObject;
+			((RectTransform)g.transform).sizeDelta = new Vector2(100, 100);
+			Animator anim = g.AddComponent<Animator>();
+			Image frame = B.Image("CountDownFrame", g.transform);
+			Text count = B.Text("CountDown", g.transform);
+			Image touch = B.Image("TouchAnimation", g.transform, false);
+			B.Text("Count", touch.transform);
+			B.Add<TouchAnimation>(touch.gameObject);
+			Image aura = B.Image("Aura", g.transform);
+			T p = g.AddComponent<T>();
+			B.Set(p, "actorRectTraComponent", g.transform); B.Set(p, "actorImageComponent", g.GetComponent<Image>());
+			B.Set(p, "_parent", board); B.Set(p, "motionAnimator", anim);
+			B.Set(p, "childtext", count); B.Set(p, "countDownFrame", frame); B.Set(p, "touchAnimation", touch);
+			p.auraImage = aura; p.auraAnimator = aura.gameObject.AddComponent<Animator>();
+			return p;
+		}
+
+		/// What the three first tutorials share: board, slime, message box, tap area, finger, arrow, music, Escape.
+		static Transform Tutorial<M>(out M manager, out RectTransform board, out GameObject box, out Text msg) where M : MonoBehaviour
+		{
+			Common();
+			Transform canvas = B.UI("TutorialCanvas").transform;
+			canvas.gameObject.AddComponent<Canvas>();
+			canvas.gameObject.AddComponent<CanvasManager>();
+			B.Add<BattleBGM>(B.Obj("BattleBGM"));
+			B.Add<TutorialBack>(B.Obj("TutorialBack"));
+			GameObject bg;
+			board = BoardOn(canvas, out bg);
+			box = B.Image("MessageBox", canvas, false).gameObject;
+			msg = B.Text("Message", box.transform);
+			GameObject tap = B.Image("TapArea", canvas).gameObject;
+			M m = manager = B.Obj("TutorialManager").AddComponent<M>();
+			B.Add<isTapped>(tap, t => t.manager = m.gameObject);
+			GameObject finger = B.Image("TutorialFinger", canvas, false).gameObject;
+			GameObject arrow = B.Image("Arrow", canvas, false).gameObject;
+			foreach (var f in new[] { "canvas", "bg", "stage", "tutorialFinger", "arrow", "tutorialFingerAnimator", "bgImage", "stageImage", "msgBox", "msg" })
+			{
+				object v = f == "canvas" ? canvas.gameObject : f == "bg" ? bg : f == "stage" ? board.gameObject : f == "tutorialFinger" ? finger : f == "arrow" ? arrow
+					: f == "tutorialFingerAnimator" ? finger.AddComponent<Animator>() : f == "msgBox" ? box : f == "msg" ? (object)msg : B.Sprite(f);
+				B.Set(manager, f, v);
+			}
+			return canvas;
+		}
+
+		static void TutorialA()
+		{
+			TutorialManagerA m; RectTransform board; GameObject box; Text msg;
+			Transform canvas = Tutorial(out m, out board, out box, out msg);
+			m.player = Slime<A_Player_Tutorial>(board);
+			m.tapArea = GameObject.Find("TapArea");
+			m.changeFlickPanel = B.UI("ChangeFlickPanel", canvas);
+			B.Text("Message", m.changeFlickPanel.transform, "请选择滑动的方向");
+			m.normal = B.Button("NormalButton", m.changeFlickPanel.transform);
+			m.reverse = B.Button("ReverseButton", m.changeFlickPanel.transform);
+		}
+
+		static void TutorialB()
+		{
+			TutorialManagerB m; RectTransform board; GameObject box; Text msg;
+			Tutorial(out m, out board, out box, out msg);
+			m.player = Slime<A_Player_Tutorial>(board);
+			m.stageRectComponent = board;
+			m.stageGimick = Gimmick<Slip>("Slip");
+		}
+	
+		/// A gimmick prefab: its image and script, the script's rect set.
+		static GameObject Gimmick<T>(string name, Action<T> fill = null) where T : GimickBase
+		{
+			return B.Prefab(name, g =>
+			{
+				g.AddComponent<Image>().sprite = B.Sprite(name);
+				((RectTransform)g.transform).sizeDelta = new Vector2(100, 100);
+				T t = B.Set(g.AddComponent<T>(), "gimickRectComponent", g.transform);
+				if (fill != null) fill(t);
+			});
+		}
+	
+		/// An enemy prefab: image, animator and its script with its timings (in the timer's 30ths of a second).
+		static GameObject Enemy<T>(string name, int wait, int flash, int attack, Action<T> fill = null) where T : Actor
+		{
+			return B.Prefab(name, g =>
+			{
+				g.AddComponent<Image>().sprite = B.Sprite(name);
+				((RectTransform)g.transform).sizeDelta = new Vector2(100, 100);
+				T a = g.AddComponent<T>();
+				B.Set(a, "actorRectTraComponent", g.transform); B.Set(a, "actorImageComponent", g.GetComponent<Image>());
+				B.Set(a, "motionAnimator", g.AddComponent<Animator>());
+				B.Set(a, "waitDuration", wait); B.Set(a, "flashDuration", flash); B.Set(a, "attackDuration", attack);
+				if (fill != null) fill(a);
+			});
+		}
+
+		/// An attack marker prefab for AttackManager: its rect, image, animator, colour and timings.
+		static GameObject Attack<T>(string name, float attack, float after, SEID attackSE, Action<T> fill = null) where T : AttackPos
+		{
+			return B.Prefab(name, g =>
+			{
+				Image img = g.AddComponent<Image>();
+				img.sprite = B.Sprite(name);
+				((RectTransform)g.transform).sizeDelta = new Vector2(100, 100);
+				T a = g.AddComponent<T>();
+				a.rect = (RectTransform)g.transform; a.image = img; a.anim = g.AddComponent<Animator>();
+				a.DefaultColor = new Color(0.2f, 0.5f, 1f, 1f); a.attackDuration = attack; a.afterDuration = after; a.attackSE = attackSE;
+				if (fill != null) fill(a);
+			});
+		}
+
+		/// The attack markers by enemy type (index: ACTORTYPE - 2).
+		static List<GameObject> AttackPrefabs()
+		{
+			var l = new List<GameObject>();
+			for (int t = 2; t <= 11; t++) l.Add(null);
+			l[ACTORTYPE.KNIGHT - ACTORTYPE.KNIGHT] = Attack<KnightAttackPos>("KnightAttackPos", 10, 5, (SEID)20);
+			return l;
+		}
+
+		/// AttackManager over the board: its effect layer (tiles and markers), the slime it hits.
+		static AttackManager Attacks(RectTransform board, A_Player player, GameObject owner)
+		{
+			RectTransform effect = (RectTransform)B.UI("Effect", board).transform;
+			effect.sizeDelta = board.sizeDelta;
+			AttackManager m = B.Obj("AttackManager").AddComponent<AttackManager>();
+			m.gameManager = owner; m.effectRect = effect; m.effect = effect.gameObject; m.player = player;
+			m.attackPosPrefavs = AttackPrefabs();
+			m.tile = B.Prefab("Tile", g => { g.AddComponent<Image>().color = Color.clear; ((RectTransform)g.transform).sizeDelta = new Vector2(100, 100); });
+			B.Set(player, "attackMgr", m);
+			return m;
+		}
+
+		static void TutorialC()
+		{
+			TutorialManagerC m; RectTransform board; GameObject box; Text msg;
+			Transform canvas = Tutorial(out m, out board, out box, out msg);
+			m.player = m.playerComponent = Slime<A_Player>(board);
+			m.stageRectComponent = board;
+			m.enemy = Enemy<A_Knight>("Knight", 50, 20, 20);
+			m.attackManager = Attacks(board, m.player, m.gameObject);
+			m.colorMsg = B.Image("ColorMessage", canvas, false).gameObject;
+			B.Add<NumberDraw>(B.UI("EnemyCount", canvas), n =>
+			{
+				n.rectComponent = (RectTransform)n.transform;
+				for (int i = 0; i < n.imageNumber.Length; i++) n.imageNumber[i] = B.Image("Digit" + i, n.transform);
+				for (int i = 0; i < n.spriteNumber.Length; i++) n.spriteNumber[i] = B.Sprite(i.ToString());
+			});
+			m.gameFinishedPanel = B.UI("GameFinishedPanel", canvas, false);
+			B.Text("Message", m.gameFinishedPanel.transform, "CLEAR");
+			Button map = B.Button("WorldMapButton", m.gameFinishedPanel.transform);
+			map.onClick.AddPersistentListener(B.Add<ButtonAction>(map.gameObject, a => a.nextScene = "StageSelect"), "Click");
 		}
 	}
 }
