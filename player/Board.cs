@@ -11,6 +11,8 @@ namespace SlimePlayer
 
 		public static void Show(TextWriter o)
 		{
+			foreach (ReadyPanel r in Object.FindObjectsOfType<ReadyPanel>())
+				o.WriteLine("board: ready " + r.image.GetComponent<UnityEngine.UI.Image>().sprite?.name);
 			foreach (A_Player p in Object.FindObjectsOfType<A_Player>())
 				o.WriteLine("board: slime " + Cell(p.GetNowUvPos()) + " " + p.GetNormalStatus() + (p.GetDeadStatus() != DEADSTATUS.NONE ? " dead by " + p.GetDeadStatus() : ""));
 			foreach (Actor a in Object.FindObjectsOfType<Actor>())

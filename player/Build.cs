@@ -64,6 +64,13 @@ namespace SlimePlayer
 			throw new ArgumentException(target.GetType().Name + " has no field " + field);
 		}
 
+		/// Fills the field where the component has one.
+		public static void TrySet(Component target, string field, object value)
+		{
+			for (Type t = target.GetType(); t != null; t = t.BaseType)
+				if (t.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly) != null) { Set(target, field, value); return; }
+		}
+
 		public static Sprite Sprite(string name) { return new Sprite { name = name }; }
 		public static Sprite[] Sprites(params string[] names) { return Array.ConvertAll(names, Sprite); }
 		public static TextAsset TextAsset(string name, string text) { return new TextAsset(text) { name = name }; }

@@ -18,7 +18,7 @@ namespace SlimePlayer
 		static readonly Dictionary<string, Action> setups = new Dictionary<string, Action>
 		{
 			{ "Splash", Splash }, { "Title", Title }, { "Maintenance", Maintenance }, { "Story", Story }, { "StageSelect", StageSelect },
-			{ "TutorialA", TutorialA }, { "TutorialB", TutorialB }, { "TutorialC", TutorialC },
+			{ "TutorialA", TutorialA }, { "TutorialB", TutorialB }, { "TutorialC", TutorialC }, { "Stage", Stage },
 		};
 
 		public static bool Build(string name)
@@ -408,6 +408,7 @@ namespace SlimePlayer
 				g.AddComponent<Image>().sprite = B.Sprite(name);
 				((RectTransform)g.transform).sizeDelta = new Vector2(100, 100);
 				T t = B.Set(g.AddComponent<T>(), "gimickRectComponent", g.transform);
+				B.TrySet(t, "imageComponent", g.GetComponent<Image>());
 				if (fill != null) fill(t);
 			});
 		}
@@ -445,10 +446,21 @@ namespace SlimePlayer
 		/// The attack markers by enemy type (index: ACTORTYPE - 2).
 		static List<GameObject> AttackPrefabs()
 		{
-			var l = new List<GameObject>();
-			for (int t = 2; t <= 11; t++) l.Add(null);
-			l[ACTORTYPE.KNIGHT - ACTORTYPE.KNIGHT] = Attack<KnightAttackPos>("KnightAttackPos", 10, 5, (SEID)20);
-			return l;
+			GameObject shuriken = B.Prefab("Shuriken", g => B.Add<NinjaShuriken>(g, n => { n.rect = (RectTransform)g.transform; n.image = g.AddComponent<Image>(); }));
+			GameObject shadow = B.Prefab("ShurikenShadow", g => B.Add<NinjaShuriken>(g, n => { n.rect = (RectTransform)g.transform; n.image = g.AddComponent<Image>(); }));
+			return new List<GameObject>
+			{
+				Attack<KnightAttackPos>("KnightAttackPos", 10, 5, (SEID)20),
+				Attack<WitchAttackPos>("WitchAttackPos", 60, 0, (SEID)23),
+				Attack<ArcherAttackPos>("ArcherAttackPos", 30, 5, (SEID)20),
+				null,  // 道化は攻撃マーカーを持たない (当たれば死)
+				Attack<PaladinAttackPos>("PaladinAttackPos", 20, 5, (SEID)20),
+				Attack<NinjaAttackPos>("NinjaAttackPos", 30, 5, (SEID)20, n => { n.shuriken = shuriken; n.shurikenShadow = shadow; n.forwardAttackLength = 60; n.backwardAttackLength = -60; }),
+				Attack<BomberAttackPos>("BomberAttackPos", 20, 5, (SEID)32),
+				Attack<SageAttackPos>("SageAttackPos", 20, 5, (SEID)20),
+				Attack<SatanAttackPos>("SatanAttackPos", 20, 5, (SEID)20),
+				Attack<BomberAttackPos>("BombAttackPos", 20, 5, (SEID)32),
+			};
 		}
 
 		/// AttackManager over the board: its effect layer (tiles and markers), the slime it hits.
