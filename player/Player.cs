@@ -225,7 +225,7 @@ namespace SlimePlayer
 			if (!t.gameObject.activeInHierarchy) return;
 			path = path == "" ? t.gameObject.name : path + "/" + t.gameObject.name;
 			Text text = t.gameObject.GetComponent<Text>();
-			if (text != null && text.isActiveAndEnabled) Out.WriteLine("text: " + path + ": " + text.text.Replace("\n", "\\n"));
+			if (text != null && text.isActiveAndEnabled && text.color.a > 0) Out.WriteLine("text: " + path + ": " + text.text.Replace("\n", "\\n"));
 			for (int i = 0; i < t.childCount; i++) ShowTexts(t.GetChild(i), path);
 		}
 	}

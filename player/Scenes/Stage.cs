@@ -9,7 +9,7 @@ namespace SlimePlayer
 	public static partial class Scenes
 	{
 		/// The folder of the stage data files (src/Assets/StageData, copied beside the game).
-		public static string StageData = Path.Combine(System.AppContext.BaseDirectory, "Assets", "StageData");
+		public static string StageData = System.Environment.GetEnvironmentVariable("SLIME_STAGEDATA") ?? Path.Combine(System.AppContext.BaseDirectory, "Assets", "StageData");
 
 		static TextAsset Data(string file)
 		{
@@ -69,7 +69,7 @@ namespace SlimePlayer
 				Enemy<A_Clown>("Clown", 0, 0, 0), Enemy<A_Paradin>("Paradin", 50, 20, 20),
 				Enemy<A_Ninja>("Ninja", 50, 20, 30, n => { n.inworkDuration = 20; n.exitworkDuration = 20; }),
 				Enemy<A_Bomber>("Bomber", 50, 20, 20), Enemy<A_Sage>("Sage", 30, 0, 20),
-				Enemy<A_Bomb>("Bomb", 150, 0, 20, b => { b.countText = B.Text("Count", b.transform); }),
+				Enemy<A_Bomb>("Bomb", 150, 0, 20, b => { b.count = 150; b.countText = B.Text("Count", b.transform); }),
 			};
 			gm.satanObject = Enemy<A_Satan>("Satan", 50, 20, 20, a =>
 			{

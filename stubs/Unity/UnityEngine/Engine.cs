@@ -24,7 +24,7 @@ namespace UnityStandIn
 		public static Func<string, bool> SceneBuilder = n => false;
 		/// The scene names in build order (Application.loadedLevel is an index into it).
 		public static List<string> SceneNames = new List<string>();
-		public static float FrameTime = 1f / 30f;
+		public static float FrameTime = 1f / 60f;
 		public static bool Quit;
 		public static bool LogInfo;
 		public static int frameCount;
