@@ -58,5 +58,35 @@ namespace Game.Tests
 		/// The block where the slime stood when the sage charged.
 		[Fact]
 		public void Sage() { Dodge("30,2,99,9", "SAGE (2,7) WAIT CHARGE", "right", 4); }
+	
+		[Fact]
+		public void TheBomberThrowsABombThatStopsInTheSlimesColumnAndBurstsInFourDirections()
+		{
+			var game = Fight("30,3,5,8\n3000,2,1,2");
+			game.Run("wait 2; flick down; wait 4.5");
+			A_Bomb bomb = Object.FindObjectOfType<A_Bomb>();
+			Assert.Equal(new Vector2(2, 5), bomb.GetNowUvPos());
+			game.Run("flick right; wait 5");
+			Assert.Empty(Object.FindObjectsOfType<A_Bomb>());
+			Assert.NotEqual(NORMALSTATUS.DEAD, Slime.GetNormalStatus());
+
+			game = Fight("30,3,5,8\n3000,2,1,2");
+			game.Run("wait 2; flick down; wait 4.5");
+			Assert.Contains("se: play se31", game.Run("flick up; wait 0.5"));  // pushed
+			Assert.Equal(new Vector2(2, 6), Object.FindObjectOfType<A_Bomb>().GetNowUvPos());
+			game.Run("wait 5");
+			Assert.Equal(DEADSTATUS.ATTACK, Slime.GetDeadStatus());  // the burst runs down column 2
+		}
+
+		[Fact]
+		public void AnAttackOnTheBombBurstsItBeforeItsFuse()
+		{
+			var game = Fight("30,3,5,8\n100,2,2,2\n3000,2,1,2");  // a knight attacks (2,5) soon after the bomb stops there
+			game.Run("wait 2; flick down; wait 4.5");
+			Assert.NotNull(Object.FindObjectOfType<A_Bomb>());
+			game.Run("wait 1.5");  // its fuse would run 5 s
+			Assert.Empty(Object.FindObjectsOfType<A_Bomb>());
+			Assert.Equal(DEADSTATUS.ATTACK, Slime.GetDeadStatus());
+		}
 	}
 }

@@ -473,7 +473,7 @@ public class A_Player : Actor
         else if (ActorNowToGimickCollision(GIMICKTYPE.PLANT))
         {
             SingletonMonoBehaviour<SoundPlayer>.Instance.PlaySE(32);
-            GetGimickList()[0].SetFlg(false);
+            gimickList.Find(g => g.GetType() == GIMICKTYPE.PLANT && g.GetNowUvPos() == nowUvPos && g.GetFlg()).SetFlg(false);
             poisonCount = plantHealCount;
             auraImage.color = new Color(0.85f, 1f, 0.85f, 1);
             auraAnimator.Play("AuraEffect", -1, 0.0f);
@@ -481,7 +481,7 @@ public class A_Player : Actor
         else if (ActorNowToGimickCollision(GIMICKTYPE.OVE))
         {
             SingletonMonoBehaviour<SoundPlayer>.Instance.PlaySE(14);
-            gimickList[0].SetFlg(false);
+            gimickList.Find(g => g.GetType() == GIMICKTYPE.OVE && g.GetNowUvPos() == nowUvPos && g.GetFlg()).SetFlg(false);
             SystemManagerSingleton.getOveFlg = true;
             auraImage.color = new Color(0.9f, 0.9f, 1f, 1);
             auraAnimator.Play("AuraEffect", -1, 0.0f);
