@@ -36,13 +36,17 @@ namespace SlimePlayer
 					case "--data": p.DataDir = v; i++; break;
 					case "--server": p.Server = v; i++; break;
 					case "--stage": p.Stage = v; i++; break;
-					default: Console.Error.WriteLine("usage: player [--scene NAME] [--script FILE] [--data DIR] [--server URL] [--stage NO-ID]"); return 2;
+					case "--seed": p.Seed = int.Parse(v); i++; break;
+					default: Console.Error.WriteLine("usage: player [--scene NAME] [--script FILE] [--data DIR] [--server URL] [--stage NO-ID] [--seed N]"); return 2;
 				}
 			}
 			p.Start();
 			p.Run(p.Script == null ? Console.In : new StreamReader(p.Script));
 			return 0;
 		}
+
+		/// The seed of UnityEngine.Random (0: a new one each launch).
+		public int Seed;
 
 		/// Chapter and stage (1-based, "2-3") given to a scene started with --scene.
 		public string Stage;
@@ -53,6 +57,7 @@ namespace SlimePlayer
 			ResetStatics(typeof(SystemManagerSingleton).Assembly);
 			Engine.Reset();
 			Engine.Out = Out;
+			UnityEngine.Random.InitState(Seed != 0 ? Seed : Environment.TickCount);
 			Engine.SceneNames = new List<string>(Scenes.Names);
 			Engine.SceneBuilder = Scenes.Build;
 			Application.persistentDataPath = DataDir;

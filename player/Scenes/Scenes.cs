@@ -468,7 +468,7 @@ namespace SlimePlayer
 		{
 			RectTransform effect = (RectTransform)B.UI("Effect", board).transform;
 			effect.sizeDelta = board.sizeDelta;
-			AttackManager m = B.Obj("AttackManager").AddComponent<AttackManager>();
+			AttackManager m = B.Obj("AttackManager", board.parent).AddComponent<AttackManager>();
 			m.gameManager = owner; m.effectRect = effect; m.effect = effect.gameObject; m.player = player;
 			m.attackPosPrefavs = AttackPrefabs();
 			m.tile = B.Prefab("Tile", g => { g.AddComponent<Image>().color = Color.clear; ((RectTransform)g.transform).sizeDelta = new Vector2(100, 100); });

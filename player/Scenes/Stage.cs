@@ -120,9 +120,10 @@ namespace SlimePlayer
 			Call<BackToStageSelectButton>("BackToStageSelectButton", pause.transform);
 			Call<BackToTitletButton>("BackToTitletButton", pause.transform);
 
-			// チュートリアル
+			// チュートリアル: 章の敵とギミックの実演
 			GameObject tutorial = B.UI("Tutorial", canvas, false);
 			gm.tutorial = tutorial;
+			ChapterTutorial(tutorial.transform, gm);
 			Button closeTutorial = Call<CloseTutorialButton>("CloseTutorialButton", tutorial.transform, c => { c.tutorial = tutorial; c.pausePanel = pause; });
 			Call<TutorialButton>("TutorialButton", pause.transform, t => { t.tutorial = tutorial; t.closeTutorial = closeTutorial.GetComponent<Image>(); t.closeSprite = B.Sprite("close"); });
 
@@ -163,5 +164,46 @@ namespace SlimePlayer
 			});
 		}
 
+	
+		/// The chapter tutorial's demo board: its own slime, attack manager, tutorial enemies and gimmicks, two captions.
+		static void ChapterTutorial(Transform panel, GameManager gm)
+		{
+			GameObject bg;
+			RectTransform board = BoardOn(panel, out bg);
+			A_TutorialManager m = B.UI("TutorialManager", panel).AddComponent<A_TutorialManager>();
+			m.bgImageComponent = bg.GetComponent<Image>(); m.bgRectComponent = (RectTransform)bg.transform;
+			m.stageImageComponent = board.GetComponent<Image>(); m.stageRectComponent = board;
+			m.playerComponent = Slime<A_Player_Tutorial>(board);
+			m.playerRectComponent = (RectTransform)m.playerComponent.transform;
+			m.playerAnimComponent = m.playerComponent.GetComponent<Animator>();
+			m.fakePlayer = Slime<A_Player_Tutorial>(board);
+			m.fakePlayer.name = "FakePlayer";
+			m.attackManager = Attacks(board, m.playerComponent, m.gameObject);
+			m.attackManager.name = "TutorialAttackManager";
+			B.Set(m.fakePlayer, "attackMgr", m.attackManager);
+			m.enemy = new[]
+			{
+				Enemy<A_Knight_Tutorial>("KnightTutorial", 50, 20, 20), Enemy<A_Witch_Tutorial>("WitchTutorial", 50, 20, 60),
+				Enemy<A_Archer_Tutorial>("ArcherTutorial", 50, 20, 30), Enemy<A_Clown_Tutorial>("ClownTutorial", 0, 0, 0),
+				Enemy<A_Paradin_Tutorial>("ParadinTutorial", 50, 20, 20),
+				Enemy<A_Ninja_Tutorial>("NinjaTutorial", 50, 20, 30, n => { n.inworkDuration = 20; n.exitworkDuration = 20; }),
+				Enemy<A_Bomber_Tutorial>("BomberTutorial", 50, 20, 20), Enemy<A_Sage_Tutorial>("SageTutorial", 30, 0, 20),
+				Enemy<A_Bomb_Tutorial>("BombTutorial", 150, 0, 20, b => { b.count = 150; b.countText = B.Text("Count", b.transform); }),
+			};
+			m.stageGimick = new[]
+			{
+				Gimmick<Slip>("Slip"), Gimmick<Sand>("Sand"), Gimmick<Ivy>("Ivy"), Gimmick<MovePanel>("MovePanel"),
+				Gimmick<TutorialPole>("Pole", p => { p.rect = (RectTransform)p.transform; p.effectAnim = p.gameObject.AddComponent<Animator>(); }),
+				Gimmick<Plant_Tutorial>("Plant"), Gimmick<Lava>("Lava"), Gimmick<Ove_Tutorial>("Ove"),
+				Gimmick<Wood>("Wood", w => w.imageList = B.Sprites("wood0", "wood1", "wood2", "wood3")),
+			};
+			m.bgImage = gm.bgImage; m.stageImage = gm.stageImage;
+			foreach (int n in new[] { 1, 2 })
+			{
+				RectTransform box = (RectTransform)B.Image("TutorialText" + n, panel).transform;
+				Text text = B.Text("Text", box);
+				B.Set(m, "tutorialText" + n + "Rect", box); B.Set(m, "tutorialText" + n + "Text", text); B.Set(m, "tutorialText" + n + "TextRect", text.transform);
+			}
+		}
 	}
 }

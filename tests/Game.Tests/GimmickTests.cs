@@ -138,7 +138,7 @@ namespace Game.Tests
 			Assert.Contains("se: play se14", said);
 			Assert.True(SystemManagerSingleton.getOveFlg);
 			Assert.False(orb.GetFlg());
-			game.Run("wait 11");
+			game.Run("flick right; wait 10.6");  // off the orb's cell, where it may come back
 			Assert.False(SystemManagerSingleton.getOveFlg);
 			game.Run("wait 2");
 			Assert.True(orb.GetFlg());

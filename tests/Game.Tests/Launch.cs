@@ -15,10 +15,10 @@ namespace Game.Tests
 		public readonly Player Player;
 		public readonly string Data;
 
-		public Launch(string scene = "Splash", string data = null, string server = null, string stage = null)
+		public Launch(string scene = "Splash", string data = null, string server = null, string stage = null, int seed = 1)
 		{
 			Data = data ?? Path.Combine(Path.GetTempPath(), "slime-test-" + Guid.NewGuid().ToString("N"));
-			Player = new Player(Output) { Scene = scene, DataDir = Data, Stage = stage };
+			Player = new Player(Output) { Scene = scene, DataDir = Data, Stage = stage, Seed = seed };
 			if (server != null) Player.Server = server;
 			Player.Start();
 		}
