@@ -267,6 +267,7 @@ namespace SlimePlayer
 			GameObject movie, ranking, locked;
 			Button movieClose = Panel("MovieConfigPanel", canvas, out movie);
 			Button rankingClose = Panel("RankingPanel", canvas, out ranking);
+			B.Add<ShowScore>(ranking, r => { r.score = B.Text("Score", ranking.transform).gameObject; r.rank1 = B.Text("Rank1", ranking.transform).gameObject; r.rank2 = B.Text("Rank2", ranking.transform).gameObject; r.rank3 = B.Text("Rank3", ranking.transform).gameObject; });
 			Button lockedClose = Panel("ExtraLockedPanel", canvas, out locked);
 			B.Text("Message", locked.transform, "通关本章后开放");
 

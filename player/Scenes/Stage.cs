@@ -131,11 +131,14 @@ namespace SlimePlayer
 			GameObject result = B.UI("ResultPanel", canvas, false);
 			gm.resultPanel = B.Add<ResultPanel>(result, r =>
 			{
-				foreach (string f in new[] { "score", "rank1", "rank2", "rank3", "rank1Text", "rank2Text", "rank3Text", "globalRank", "globalRankText" })
+				string[] labels = { "", "", "", "", "第1名", "第2名", "第3名", "", "世界排名" };
+				string[] fields = { "score", "rank1", "rank2", "rank3", "rank1Text", "rank2Text", "rank3Text", "globalRank", "globalRankText" };
+				for (int i = 0; i < fields.Length; i++)
 				{
-					Text t = B.Text(f, result.transform);
+					Text t = B.Text(fields[i], result.transform, labels[i]);
 					t.gameObject.AddComponent<Animator>();
-					B.Set(r, f, t);
+					t.gameObject.SetActive(i < 7);  // the world rank shows once the leaderboard answers
+					B.Set(r, fields[i], t);
 				}
 			});
 			gm.resultStageName = B.Text("StageName", result.transform);

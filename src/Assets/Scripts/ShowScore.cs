@@ -10,7 +10,7 @@ public class ShowScore : MonoBehaviour {
 
 	void Awake () {
         int[] ranking = new int[4];
-        string s = Garvevik.SaveDataManager.GetString("Ranking" + SystemManagerSingleton.stageNo + SystemManagerSingleton.gameMode, "");
+        string s = Garvevik.SaveDataManager.GetString("Ranking" + SystemManagerSingleton.stageNo, "");
         if (s != "") {
             string[] sArray = s.Split(',');
             ranking[0] = int.Parse(sArray[0]);
@@ -24,7 +24,7 @@ public class ShowScore : MonoBehaviour {
         rank2.gameObject.GetComponent<Text>().text = ranking[2].ToString();
         rank3.gameObject.GetComponent<Text>().text = ranking[1].ToString();
         string result = ranking[3] + "," + ranking[2] + "," + ranking[1];
-        Garvevik.SaveDataManager.SetString("Ranking" + SystemManagerSingleton.stageNo + SystemManagerSingleton.gameMode, result);
+        Garvevik.SaveDataManager.SetString("Ranking" + SystemManagerSingleton.stageNo, result);
         Garvevik.SaveDataManager.Save();
 
     }
