@@ -73,7 +73,7 @@ namespace SlimePlayer
 			};
 			gm.satanObject = Enemy<A_Satan>("Satan", 50, 20, 20, a =>
 			{
-				a.stayTime = 60; a.moveWaitTime = 30; a.chargeNowTime = 50; a.flushTime = 20; a.attackTime = 20;
+				a.stayTime = 60; a.moveWaitTime = 90; a.chargeNowTime = 50; a.flushTime = 20; a.attackTime = 20;
 				a.damageEffect = B.Image("DamageEffect", a.transform).gameObject.AddComponent<Animator>();
 			});
 			gm.stageGimick = new[]
@@ -157,6 +157,10 @@ namespace SlimePlayer
 				Button map = Call<ButtonAction>("WorldMapButton", panel, a => a.nextScene = "StageSelect");
 				B.Add<WorldMapButton>(map.gameObject, w => { w.rect = (RectTransform)map.transform; w.image = map.GetComponent<Image>(); w.clearSprite = B.Sprite("map_clear"); w.failSprite = B.Sprite("map_fail"); w.storySprite = B.Sprite("map_story"); });
 			}
+			// デバッグ
+			Call<DEBUG_CLEAR>("DEBUG_CLEAR", canvas, d => d.gameManager = gm);
+			Button invisible = B.Button("DEBUG_INVISIBLEBUTTON", canvas);
+			invisible.onClick.AddPersistentListener(B.Add<DEBUG_INVISIBLEBUTTON>(invisible.gameObject, d => d.text = B.Text("Label", invisible.transform)), "Click");
 			GameObject movie = B.UI("MovieConfigPanel", canvas, false);
 			Button movieClose = B.Button("CloseButton", movie.transform);
 			movieClose.onClick.AddListener(() => movie.SetActive(false));

@@ -40,7 +40,7 @@ public class ResultPanel : MonoBehaviour {
 		}
 
 		// 隠しステージはランキングはいつから……ここから
-		if (SystemManagerSingleton.stageNo == 5 && SystemManagerSingleton.stageId == 7) {
+		if (SystemManagerSingleton.stageNo == 7 && SystemManagerSingleton.stageId == 5) {
 			this.gameObject.SetActive (false);
 		}
 		//……ここまで
