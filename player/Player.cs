@@ -63,6 +63,7 @@ namespace SlimePlayer
 			Application.persistentDataPath = DataDir;
 			Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 			Garvevik.ServerManager.ServerURL = Server.EndsWith("/") ? Server : Server + "/";
+			Ringer("normal");
 			Scenes.Assets();
 			if (Stage != null)
 			{
@@ -144,6 +145,7 @@ namespace SlimePlayer
 				case "offline": Application.internetReachability = NetworkReachability.NotReachable; break;
 				case "online": Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork; break;
 				case "show": Show(); break;
+				case "ringer": Ringer(arg); break;
 				case "quit": return false;
 				default: Out.WriteLine("unknown command: " + line); break;
 			}
@@ -213,6 +215,15 @@ namespace SlimePlayer
 			}
 			Input.SetMouse(0, false, p);
 			Engine.Step();
+		}
+
+		/// The phone's ringer (normal, vibrate, silent) and headset, as the Android bridge reports them.
+		public void Ringer(string mode)
+		{
+			int m = mode == "silent" ? 0 : mode == "vibrate" ? 1 : 2;
+			AndroidJavaObject.Answers["jp.co.dortedor.chogeplugin.Bridge.GetRingerMode"] = m;
+			AndroidJavaObject.Answers["jp.co.dortedor.chogeplugin.Bridge.GetCurrentRingerModeRealtime"] = m;
+			AndroidJavaObject.Answers["jp.co.dortedor.chogeplugin.Bridge.GetHeadsetMode"] = 1;
 		}
 
 		/// Prints the scene, every active Text and the board.

@@ -75,7 +75,6 @@ namespace SlimePlayer
 			});
 			GameObject soundManager = B.Obj("SoundManager");
 			B.Add<SoundManager>(soundManager, m => m.audioListener = soundManager.AddComponent<AudioListener>());
-			B.Add<MuteModeListener>(soundManager);
 
 			GameObject curtain = B.UI("Curtain");
 			curtain.AddComponent<Canvas>();

@@ -48,7 +48,7 @@ namespace UnityStandIn
 			objects.Clear(); coroutines.Clear(); invokes.Clear(); destroys.Clear();
 			suspended = 0; pendingScene = null; Quit = false; frameCount = 0;
 			Time.time = 0; Time.deltaTime = 0; Time.timeScale = 1;
-			Input.Reset(); Application.loadedLevelName = ""; AudioListener.volume = 1;
+			Input.Reset(); Application.loadedLevelName = ""; AudioListener.volume = 1; AndroidJavaObject.Answers.Clear();
 			Social.Active = null; GooglePlayGames.PlayGamesPlatform.instance = null; LobiRec.Reset();
 		}
 

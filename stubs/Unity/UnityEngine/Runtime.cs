@@ -257,7 +257,9 @@ namespace UnityEngine
 	}
 	public class AudioListener : Behaviour
 	{
-		public static float volume = 1f;
+		static float level = 1f;
+		/// The master volume; a change is printed (`audio: volume`).
+		public static float volume { get { return level; } set { if (value != level) Engine.Print("audio: volume " + value); level = value; } }
 		public static bool pause;
 	}
 	/// Prints what it is asked to play: `bgm:` for clips whose name starts with bgm, else `se:`.
