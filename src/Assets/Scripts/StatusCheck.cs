@@ -168,12 +168,12 @@ public class StatusCheck : MonoBehaviour {
 
         for (int i = 0; i < 8; i++)
         {
-            string s = Garvevik.SaveDataManager.GetString("Ranking" + SystemManagerSingleton.stageNo, "");
+            string s = Garvevik.SaveDataManager.GetString("Ranking" + i, "");
             if (s != "")
             {
                 string[] sArray = s.Split(',');
                 int highestScore = int.Parse(sArray[0]);
-                SystemManagerSingleton.Instance.LeaderBoardRelease("leaderboard" + (SystemManagerSingleton.stageNo + 1), highestScore);
+                SystemManagerSingleton.Instance.LeaderBoardRelease("leaderboard" + (i + 1), highestScore);
             }
         }
 
