@@ -146,6 +146,7 @@ namespace SlimePlayer
 				case "online": Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork; break;
 				case "show": Show(); break;
 				case "ringer": Ringer(arg); break;
+				case "install": Install(arg); break;
 				case "quit": return false;
 				default: Out.WriteLine("unknown command: " + line); break;
 			}
@@ -224,6 +225,14 @@ namespace SlimePlayer
 			AndroidJavaObject.Answers["jp.co.dortedor.chogeplugin.Bridge.GetRingerMode"] = m;
 			AndroidJavaObject.Answers["jp.co.dortedor.chogeplugin.Bridge.GetCurrentRingerModeRealtime"] = m;
 			AndroidJavaObject.Answers["jp.co.dortedor.chogeplugin.Bridge.GetHeadsetMode"] = 1;
+		}
+
+		/// An app installed on the phone, as the package manager lists it (e.g. com.twitter.android).
+		public void Install(string package)
+		{
+			const string apps = "android.app.Activity.getPackageManager.getInstalledApplications";
+			AndroidJavaObject.Answers[apps + ".size"] = 1;
+			AndroidJavaObject.Answers[apps + ".get.packageName"] = package;
 		}
 
 		/// Prints the scene, every active Text and the board.

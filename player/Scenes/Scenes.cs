@@ -315,6 +315,11 @@ namespace SlimePlayer
 				if (n > 0) B.Add<VectorManager>(B.Image("Vector" + n, map).gameObject, v => v.stageNo = no);
 			}
 
+			// 録画 (Lobi) とデバッグ
+			B.Add<LobiButton>(B.Button("LobiButton", canvas).gameObject);
+			Call<DEBUG_Record>("DEBUG_Record", canvas);
+			Call<DEBUG_Stop>("DEBUG_Stop", canvas);
+			Call<DEBUG_Share>("DEBUG_Share", canvas);
 			Button back = B.Button("BackButton", canvas);
 			back.onClick.AddPersistentListener(B.Add<ButtonAction>(back.gameObject, a => a.nextScene = "Title"), "Click");
 			B.Add<PuniButtonEvent>(back.gameObject, p => { p.rect = (RectTransform)back.transform; p.button = back; });

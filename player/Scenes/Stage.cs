@@ -152,6 +152,7 @@ namespace SlimePlayer
 			});
 			foreach (Transform panel in new[] { finished.transform, result.transform })
 			{
+				Button tweet = Call<MyTwitterShare>("TwitterButton", panel, t => t.stageText = gm.readyStageName, "TwitterShareOnClick");
 				Button replay = Call<ButtonAction>("ReplayButton", panel, a => a.nextScene = "Stage");
 				replay.gameObject.AddComponent<ReplayButton>();
 				Button map = Call<ButtonAction>("WorldMapButton", panel, a => a.nextScene = "StageSelect");

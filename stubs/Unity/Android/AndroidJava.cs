@@ -12,11 +12,12 @@ namespace UnityEngine
 		public readonly string className;
 		/// Values the player or a test gives to calls by "Class.method" (e.g. an installed-app list); else defaults.
 		public static Dictionary<string, object> Answers = new Dictionary<string, object>();
-		public AndroidJavaObject(string className, params object[] args)
+		public AndroidJavaObject(string className, params object[] args) : this(className, !(args is null))
 		{
-			this.className = className;
 			if (!(this is AndroidJavaClass)) Engine.Print("android: new " + className + Args(args));
 		}
+		/// A Java object handed back by a call: the stand-in's placeholder, not printed.
+		AndroidJavaObject(string className, bool made) { this.className = className; }
 		static string Args(object[] args)
 		{
 			var l = new List<string>();
@@ -28,7 +29,7 @@ namespace UnityEngine
 			if (print) Engine.Print("android: " + className + "." + method + Args(args));
 			object v;
 			if (Answers.TryGetValue(className + "." + method, out v)) return (T)v;
-			if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject(method == "currentActivity" ? "android.app.Activity" : className + "." + method, (object[])null);
+			if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject(method == "currentActivity" ? "android.app.Activity" : className + "." + method, false);
 			if (typeof(T) == typeof(string)) return (T)(object)"";
 			return default(T);
 		}
