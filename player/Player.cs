@@ -156,10 +156,10 @@ namespace SlimePlayer
 		/// Pointer down, up and click on the named object (its Button's onClick runs if interactable), then a frame.
 		public void Click(string name)
 		{
+			if (GUI.Buttons.Contains(name)) { GUI.Click(name); Engine.Step(); return; }  // an OnGUI button by its label
 			GameObject g = GameObject.Find(name);
 			if (g == null)
 			{
-				if (GUI.Buttons.Contains(name)) { GUI.Click(name); Engine.Step(); return; }
 				Out.WriteLine("click: no active object " + name);
 				return;
 			}

@@ -187,6 +187,12 @@ namespace SlimePlayer
 			no.onClick.AddPersistentListener(B.Add<BackNoButton>(no.gameObject, x => x.quitPanel = quit), "OnClick");
 
 			B.Add<TitleBack>(B.Obj("TitleBack"), t => { t.configPanel = config; t.closeButton = close; t.quitPanel = quit; t.CSPanel = cs; });
+
+			// デバッグ
+			Call<DEBUG_DeleteUserID>("DEBUG_DeleteUserID", canvas);
+			Call<DEBUG_DelteOmotenashiID>("DEBUG_DelteOmotenashiID", canvas);
+			Call<DEBUG_FlickReverse>("DEBUG_FlickReverse", canvas);
+			Call<DEBUG_KamTest>("DEBUG_KamTest", canvas);
 		}
 	
 		static void Maintenance()
@@ -242,6 +248,7 @@ namespace SlimePlayer
 				m.imageBoard = image.gameObject; m.slimeBoard = slime.gameObject; m.blackBoard = black;
 			});
 			B.Add<isTapped>(B.Image("TapArea", canvas).gameObject, t => t.manager = story);
+			B.Obj("ZucksRelativeBanner", canvas).AddComponent<ZucksAdStartShowRelativeBanner>().frameId = "STORY_BANNER";
 			Button skip = B.Button("SkipButton", canvas);
 			skip.onClick.AddPersistentListener(B.Add<SkipButton>(skip.gameObject), "OnClick");
 			if (SystemManagerSingleton.stageNo == 0) B.Add<OpeningBack>(B.Obj("OpeningBack"));
@@ -315,7 +322,15 @@ namespace SlimePlayer
 				if (n > 0) B.Add<VectorManager>(B.Image("Vector" + n, map).gameObject, v => v.stageNo = no);
 			}
 
+			B.Obj("ZucksBanner", canvas).AddComponent<ZucksAdStartShowBanner>().frameId = "STAGESELECT_BANNER";
 			// 録画 (Lobi) とデバッグ
+			Call<DEBUG_IncrementClearCount>("DEBUG_IncrementClearCount", canvas);
+			Button normalHard = B.Button("DEBUG_NORMALHARD", canvas);
+			normalHard.onClick.AddPersistentListener(B.Add<DEBUG_NORMALHARD>(normalHard.gameObject, d => d.text = B.Text("Label", normalHard.transform)), "Click");
+			Button paladin = B.Button("DEBUG_PaladinOnOff", canvas);
+			paladin.onClick.AddPersistentListener(B.Add<DEBUG_PaladinOnOff>(paladin.gameObject, d => d.text = B.Text("Label", paladin.transform)), "Click");
+			Call<DEBUG_BackToTitle>("DEBUG_BackToTitle", canvas);
+			B.Obj("Back", canvas).AddComponent<Back>();
 			B.Add<LobiButton>(B.Button("LobiButton", canvas).gameObject);
 			Call<DEBUG_Record>("DEBUG_Record", canvas);
 			Call<DEBUG_Stop>("DEBUG_Stop", canvas);
@@ -397,6 +412,10 @@ namespace SlimePlayer
 			B.Text("Message", m.changeFlickPanel.transform, "请选择滑动的方向");
 			m.normal = B.Button("NormalButton", m.changeFlickPanel.transform);
 			m.reverse = B.Button("ReverseButton", m.changeFlickPanel.transform);
+			DEBUG_TutorialAButton test = B.Obj("DEBUG_TutorialAButton", canvas).AddComponent<DEBUG_TutorialAButton>();
+			B.Button("TEST_NormalButton", canvas, test, "TEST_NormalButtonClick");
+			B.Button("TEST_ReverseButton", canvas, test, "TEST_ReverseButtonClick");
+			Call<DEBUG_SkipTutorial>("DEBUG_SkipTutorial", canvas);
 		}
 
 		static void TutorialB()

@@ -145,6 +145,7 @@ namespace SlimePlayer
 			GameObject finished = B.UI("GameFinishedPanel", canvas, false);
 			gm.gameFinishedPanel = finished;
 			gm.gameFinishStageName = B.Text("StageName", finished.transform);
+			B.Obj("ZucksInterstitial", finished.transform).AddComponent<ZucksAdStartShowInterstitial>().frameId = "RESULT_INTERSTITIAL";
 			B.Add<GameoverPanel>(finished, g =>
 			{
 				g.panel = finished; g.textTile = B.Image("TextTile", finished.transform).gameObject; g.clear = B.Sprite("clear"); g.fail = B.Sprite("fail");
