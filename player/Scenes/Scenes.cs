@@ -186,6 +186,7 @@ namespace SlimePlayer
 			Button no = B.Button("BackNoButton", quit.transform);
 			no.onClick.AddPersistentListener(B.Add<BackNoButton>(no.gameObject, x => x.quitPanel = quit), "OnClick");
 
+			Touches();
 			B.Add<TitleBack>(B.Obj("TitleBack"), t => { t.configPanel = config; t.closeButton = close; t.quitPanel = quit; t.CSPanel = cs; });
 
 			// デバッグ
@@ -231,6 +232,7 @@ namespace SlimePlayer
 			canvas.gameObject.AddComponent<Canvas>();
 			canvas.gameObject.AddComponent<CanvasManager>();
 			B.Add<StoryBGM>(B.Obj("StoryBGM"));
+			Touches();
 			GameObject story = B.Obj("StoryManager");
 			Image image = B.Image("ImageBoard", canvas);
 			Image slime = B.Image("SlimeBoard", canvas, false);
@@ -270,6 +272,7 @@ namespace SlimePlayer
 			canvas.gameObject.AddComponent<Canvas>();
 			canvas.gameObject.AddComponent<CanvasManager>();
 			B.Add<MenuBGM>(B.Obj("MenuBGM"));
+			Touches();
 			Transform map = B.Image("Map", canvas).transform;
 			GameObject left = B.Image("LeftArrow", canvas).gameObject, right = B.Image("RightArrow", canvas).gameObject;
 
@@ -522,6 +525,19 @@ namespace SlimePlayer
 			B.Text("Message", m.gameFinishedPanel.transform, "CLEAR");
 			Button map = B.Button("WorldMapButton", m.gameFinishedPanel.transform);
 			map.onClick.AddPersistentListener(B.Add<ButtonAction>(map.gameObject, a => a.nextScene = "StageSelect"), "Click");
+		}
+	
+		/// The touch effects: a ring at each click (CursorManager's TapEffect prefab) and the pointer that follows a drag.
+		static void Touches()
+		{
+			B.Add<CursorManager>(B.Obj("CursorManager"), c =>
+			{
+				c.SotringLayerName = "Effect"; c.SotringOrder = 10; c.ParticleColor = Color.white;
+				c.PrefabEffect = B.Prefab("TapEffect", g => { g.AddComponent<SpriteRenderer>().sprite = B.Sprite("ring"); g.AddComponent<ParticleSystem>(); g.AddComponent<TapEffect>(); }, false);
+			});
+			GameObject pointer = B.Obj("Cursor");
+			pointer.AddComponent<SpriteRenderer>().sprite = B.Sprite("cursor");
+			pointer.AddComponent<Garvevik.Cursor>();
 		}
 	}
 }

@@ -39,7 +39,12 @@ namespace UnityEngine
 			if (!pressed && mouseHeld[button]) mouseUp[button] = true;
 			mouseHeld[button] = pressed;
 		}
-		public static void SetTouches(params Touch[] t) { touchList = new List<Touch>(t); }
+		/// Touches also move mouse button 0, as Unity simulates the mouse with touches.
+		public static void SetTouches(params Touch[] t)
+		{
+			touchList = new List<Touch>(t);
+			if (t.Length > 0) SetMouse(0, t[0].phase != TouchPhase.Ended && t[0].phase != TouchPhase.Canceled, t[0].position);
+		}
 		internal static void EndFrame()
 		{
 			down.Clear(); up.Clear();
