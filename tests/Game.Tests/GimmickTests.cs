@@ -10,15 +10,16 @@ namespace Game.Tests
 		/// A stage whose one knight comes too late to matter, with the gimmick rows given (x,y,dir,type).
 		static Launch On(string gimmicks, string rows = "3000,2,1,2") { return EnemyTests.Fight(rows, gimmicks); }
 
-		/// Flicks the slime to a cell, x first.
-		static void Walk(Launch game, Vector2 to)
+		/// Flicks the slime to a cell, x first; gives what was printed on the way.
+		static string Walk(Launch game, Vector2 to)
 		{
+			string said = "";
 			for (int i = 0; i < 12 && Slime.GetNowUvPos() != to; i++)
 			{
 				Vector2 at = Slime.GetNowUvPos();
-				game.Run(at.x < to.x ? "flick right" : at.x > to.x ? "flick left" : at.y < to.y ? "flick up" : "flick down");
-				game.Run("wait 0.4");
+				said += game.Run((at.x < to.x ? "flick right" : at.x > to.x ? "flick left" : at.y < to.y ? "flick up" : "flick down") + "; wait 0.4");
 			}
+			return said;
 		}
 
 		[Fact]
@@ -90,13 +91,7 @@ namespace Game.Tests
 			game.Run("wait 2.1; wait 3");
 			Plant herb = Object.FindObjectOfType<Plant>();
 			Assert.True(herb.GetFlg());
-			Vector2 at = herb.GetNowUvPos();
-			string said = "";
-			for (int i = 0; i < 12 && Slime.GetNowUvPos() != at; i++)
-			{
-				Vector2 s = Slime.GetNowUvPos();
-				said += game.Run((s.x < at.x ? "flick right" : s.x > at.x ? "flick left" : s.y < at.y ? "flick up" : "flick down") + "; wait 0.4");
-			}
+			string said = Walk(game, herb.GetNowUvPos());
 			Assert.Contains("se: play se32", said);
 			Assert.False(herb.GetFlg());
 			game.Run("wait 2.5");
@@ -128,13 +123,7 @@ namespace Game.Tests
 			Ove orb = Object.FindObjectOfType<Ove>();
 			game.Run("wait 12.2");
 			Assert.True(orb.GetFlg());
-			string said = "";
-			Vector2 at = orb.GetNowUvPos();
-			for (int i = 0; i < 12 && Slime.GetNowUvPos() != at; i++)
-			{
-				Vector2 s = Slime.GetNowUvPos();
-				said += game.Run((s.x < at.x ? "flick right" : s.x > at.x ? "flick left" : s.y < at.y ? "flick up" : "flick down") + "; wait 0.4");
-			}
+			string said = Walk(game, orb.GetNowUvPos());
 			Assert.Contains("se: play se14", said);
 			Assert.True(SystemManagerSingleton.getOveFlg);
 			Assert.False(orb.GetFlg());
