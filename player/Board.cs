@@ -11,6 +11,11 @@ namespace SlimePlayer
 
 		public static void Show(TextWriter o)
 		{
+			foreach (TapEffect t in Object.FindObjectsOfType<TapEffect>())
+				o.WriteLine("touch: ring " + t.GetComponent<SpriteRenderer>().color + " scale " + t.transform.localScale.x.ToString("0.00"));
+			foreach (Garvevik.Cursor c in Object.FindObjectsOfType<Garvevik.Cursor>())
+				if (c.GetComponent<Renderer>().material.color.a > 0.01f)
+					o.WriteLine("touch: pointer alpha " + c.GetComponent<Renderer>().material.color.a.ToString("0.00") + " at " + c.transform.position);
 			foreach (ReadyPanel r in Object.FindObjectsOfType<ReadyPanel>())
 				o.WriteLine("board: ready " + r.image.GetComponent<UnityEngine.UI.Image>().sprite?.name);
 			foreach (A_Player p in Object.FindObjectsOfType<A_Player>())
@@ -22,7 +27,7 @@ namespace SlimePlayer
 				o.WriteLine("board: gimmick " + g.GetType() + " " + Cell(g.GetNowUvPos()));
 			foreach (AttackManager m in Object.FindObjectsOfType<AttackManager>())
 			{
-				o.WriteLine("board: enemies left " + SystemManagerSingleton.EnemyNum);
+				o.WriteLine("board: enemies left " + SystemManagerSingleton.EnemyNum + (Object.FindObjectOfType<A_Satan>() != null ? ", boss hp " + SystemManagerSingleton.satanHp : ""));
 				bool[] hit = m.GetAttackingFlag();
 				var cells = new List<string>();
 				for (int i = 0; i < hit.Length; i++) if (hit[i]) cells.Add("(" + (i % 6 + 1) + "," + (i / 6 + 1) + ")");
