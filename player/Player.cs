@@ -163,7 +163,7 @@ namespace SlimePlayer
 				Out.WriteLine("click: no active object " + name);
 				return;
 			}
-			var e = new PointerEventData { position = Middle, pressPosition = Middle, pointerPress = g };
+			var e = new PointerEventData { position = Middle, pressPosition = Middle };
 			Input.SetMouse(0, true, Middle);
 			foreach (IPointerDownHandler h in g.GetComponents<IPointerDownHandler>()) h.OnPointerDown(e);
 			foreach (IPointerUpHandler h in g.GetComponents<IPointerUpHandler>()) h.OnPointerUp(e);

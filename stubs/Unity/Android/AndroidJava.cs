@@ -41,19 +41,12 @@ namespace UnityEngine
 		public T GetStatic<T>(string field) { return Answer<T>(field, null, false); }
 		public void Set<T>(string field, T v) { }
 		public void SetStatic<T>(string field, T v) { }
-		public IntPtr GetRawObject() { return IntPtr.Zero; }
 		public void Dispose() { }
 	}
 
 	public class AndroidJavaClass : AndroidJavaObject
 	{
 		public AndroidJavaClass(string className) : base(className) { }
-	}
-
-	public class AndroidJavaProxy
-	{
-		public readonly string javaInterface;
-		public AndroidJavaProxy(string javaInterface) { this.javaInterface = javaInterface; }
 	}
 
 	public static class AndroidJNI

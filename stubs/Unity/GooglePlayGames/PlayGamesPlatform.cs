@@ -55,10 +55,8 @@ namespace GooglePlayGames
 			}
 		}
 
-		public static bool DebugLogEnabled;
 		internal static PlayGamesPlatform instance;
 		public static PlayGamesPlatform Instance { get { if (instance == null) instance = new PlayGamesPlatform(); return instance; } }
-		public static void InitializeInstance(BasicApi.PlayGamesClientConfiguration c) { }
 		public static PlayGamesPlatform Activate() { Social.Active = Instance; return Instance; }
 
 		readonly User user = new User();

@@ -11,7 +11,6 @@ public static class LobiRec
 	public static void StartCapturing() { capturing = true; paused = false; Engine.Print("lobi: start"); }
 	public static void StopCapturing() { capturing = false; paused = false; Engine.Print("lobi: stop"); }
 	public static void PauseCapturing() { if (capturing) { paused = true; Engine.Print("lobi: pause"); } }
-	public static void ResumeCapturing() { if (capturing) { paused = false; Engine.Print("lobi: resume"); } }
 	public static bool IsCapturing() { return capturing && !paused; }
 	public static void PresentLobiPostWithTitle(string title, string description, long score, string category, string extra)
 	{

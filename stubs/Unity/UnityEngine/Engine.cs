@@ -54,7 +54,7 @@ namespace UnityStandIn
 
 		public static void Print(string line) { Out.WriteLine(line); Out.Flush(); }
 
-		internal static void Register(GameObject g) { objects.Add(g); if (suspended > 0) g.isAsset = g.isAsset; }
+		internal static void Register(GameObject g) { objects.Add(g); }
 		public static List<GameObject> Live() { objects.RemoveAll(g => g.destroyed); return new List<GameObject>(objects.FindAll(g => !g.isAsset)); }
 
 		// ---- building: scene setups and prefabs ----
@@ -151,8 +151,6 @@ namespace UnityStandIn
 			methods[key] = mi;
 			return mi;
 		}
-
-		public static bool Has(object target, string name) { return Method(target.GetType(), name) != null; }
 
 		/// Calls a script's method by name, as Unity sends a message; an exception is printed and swallowed.
 		public static object Call(object target, string name, object[] args)
@@ -497,15 +495,6 @@ namespace UnityEngine
 {
 	public class YieldInstruction { }
 	public class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float s) { seconds = s; } }
-	public class WaitForEndOfFrame : YieldInstruction { }
-	public class WaitForFixedUpdate : YieldInstruction { }
-	public abstract class CustomYieldInstruction : IEnumerator
-	{
-		public abstract bool keepWaiting { get; }
-		public object Current { get { return null; } }
-		public bool MoveNext() { return keepWaiting; }
-		public void Reset() { }
-	}
 
 	public sealed class Coroutine : YieldInstruction
 	{
@@ -535,8 +524,6 @@ namespace UnityEngine
 	{
 		public static float time, deltaTime, unscaledDeltaTime, realtimeSinceStartup;
 		public static float timeScale = 1f;
-		public static float fixedDeltaTime { get { return UnityStandIn.Engine.FrameTime; } set { } }
-		public static float timeSinceLevelLoad { get { return time; } }
 		public static int frameCount { get { return UnityStandIn.Engine.frameCount; } }
 	}
 }

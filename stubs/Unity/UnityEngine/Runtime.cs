@@ -15,10 +15,8 @@ namespace UnityEngine
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position, deltaPosition;
 		public TouchPhase phase;
-		public int tapCount;
 	}
 
 	public static class Input
@@ -27,7 +25,6 @@ namespace UnityEngine
 		static readonly bool[] mouseHeld = new bool[3], mouseDown = new bool[3], mouseUp = new bool[3];
 		static List<Touch> touchList = new List<Touch>();
 		public static Vector3 mousePosition;
-		public static bool multiTouchEnabled;
 
 		/// The player sets what is pressed for this frame; EndFrame clears the one-frame edges.
 		public static void PressKey(KeyCode k) { held.Add(k); down.Add(k); }
@@ -55,14 +52,11 @@ namespace UnityEngine
 
 		public static bool GetKey(KeyCode k) { return held.Contains(k); }
 		public static bool GetKeyDown(KeyCode k) { return down.Contains(k); }
-		public static bool GetKeyUp(KeyCode k) { return up.Contains(k); }
 		public static bool GetMouseButton(int b) { return mouseHeld[b]; }
 		public static bool GetMouseButtonDown(int b) { return mouseDown[b]; }
-		public static bool GetMouseButtonUp(int b) { return mouseUp[b]; }
 		public static int touchCount { get { return touchList.Count; } }
 		public static Touch[] touches { get { return touchList.ToArray(); } }
 		public static Touch GetTouch(int i) { return touchList[i]; }
-		public static float GetAxis(string n) { return 0; }
 	}
 
 	public enum RuntimePlatform { Android, IPhonePlayer, WindowsEditor, OSXEditor, LinuxPlayer }
@@ -76,9 +70,6 @@ namespace UnityEngine
 		public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		public static string version = "1.0.0";
 		public static string persistentDataPath = Path.Combine(Path.GetTempPath(), "slime-player");
-		public static bool isEditor { get { return false; } }
-		public static bool isMobilePlatform { get { return true; } }
-		public static int targetFrameRate;
 		public static void LoadLevel(string name) { Engine.LoadScene(name); }
 		public static void LoadLevel(int index) { Engine.LoadScene(Engine.SceneNames[index]); }
 		public static void OpenURL(string url) { Engine.Print("url: " + url); }
@@ -130,7 +121,6 @@ namespace UnityEngine
 		public static void LogException(Exception e) { Engine.LogException(e, "LogException"); }
 		public static void Assert(bool c) { if (!c) LogError("Assertion failed"); }
 		public static void Assert(bool c, object m) { if (!c) LogError("Assertion failed: " + m); }
-		public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
 	}
 
 	/// Saved settings: a plain key=value file under Application.persistentDataPath, written on every change.
@@ -180,17 +170,12 @@ namespace UnityEngine
 	public static class Screen
 	{
 		public static int width = 720, height = 1280;
-		public static float dpi = 320;
-		public static bool fullScreen = true;
-		public static int sleepTimeout;
 	}
-	public static class SleepTimeout { public const int NeverSleep = -1; }
 
 	public static class SystemInfo
 	{
 		public static string deviceModel = "StandIn Phone";
 		public static string operatingSystem = "Android OS 6.0 / API-23";
-		public static string deviceUniqueIdentifier = "standin-device";
 	}
 
 	public class Camera : Behaviour
@@ -203,15 +188,8 @@ namespace UnityEngine
 			float k = orthographicSize * 2 / Screen.height;
 			return new Vector3((p.x - Screen.width / 2f) * k, (p.y - Screen.height / 2f) * k, p.z) + transform.position;
 		}
-		public Vector3 WorldToScreenPoint(Vector3 p)
-		{
-			float k = Screen.height / (orthographicSize * 2);
-			p -= transform.position;
-			return new Vector3(p.x * k + Screen.width / 2f, p.y * k + Screen.height / 2f, p.z);
-		}
 	}
-	public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
-	public class Canvas : Behaviour { public Camera worldCamera; public RenderMode renderMode; public int sortingOrder; }
+	public class Canvas : Behaviour { public Camera worldCamera; }
 
 	public class Renderer : Component
 	{
@@ -224,12 +202,10 @@ namespace UnityEngine
 	{
 		public Sprite sprite;
 		public Color color = Color.white;
-		public bool flipX, flipY;
 	}
 	public class ParticleSystem : Component
 	{
 		public Color startColor = Color.white;
-		public float startSize = 1;
 		public bool isPlaying;
 		public void Play() { isPlaying = true; }
 		public void Stop() { isPlaying = false; }
@@ -251,7 +227,6 @@ namespace UnityEngine
 			clicked = null;
 			return true;
 		}
-		public static void Label(Rect r, string text) { }
 	}
 
 	// ---- audio ----
@@ -272,8 +247,7 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1f;
-		public float pitch = 1f;
-		public bool loop, mute, playOnAwake;
+		public bool loop;
 		public float time;
 		[NonSerialized] bool playing;
 		[NonSerialized] float startedAt;
@@ -283,11 +257,8 @@ namespace UnityEngine
 		void Say(string what) { Engine.Print(Kind + ": " + what + " " + (clip == null ? "(none)" : clip.name) + (what == "play" ? " volume " + volume.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture) + (loop ? " loop" : "") : "")); }
 		public void Play() { playing = true; startedAt = Time.time; playedThisFrame = true; Say("play"); }
 		public void PlayDelayed(float d) { Play(); }
-		public void PlayOneShot(AudioClip c) { PlayOneShot(c, 1f); }
-		public void PlayOneShot(AudioClip c, float v) { AudioClip o = clip; clip = c; Say("play"); clip = o; }
 		public void Stop() { if (playing) Say("stop"); playing = false; time = 0; }
 		public void Pause() { if (playing) Say("pause"); playing = false; }
-		public void UnPause() { if (!playing) Say("resume"); playing = true; playedThisFrame = true; }
 	}
 
 	// ---- animation ----
@@ -297,39 +268,28 @@ namespace UnityEngine
 		internal float start, length;
 		public bool IsName(string n) { return n == state || n == "Base." + state || n == "Base Layer." + state; }
 		public float normalizedTime { get { return (Time.time - start) / length; } }
-		public float length_ { get { return length; } }
-		public int fullPathHash { get { return Animator.StringToHash("Base Layer." + state); } }
-		public int shortNameHash { get { return Animator.StringToHash(state); } }
 	}
 	/// Records the state it is told to play; the state's normalizedTime grows with time (one second a loop).
 	public class Animator : Behaviour
 	{
 		public float speed = 1f;
-		public RuntimeAnimatorController runtimeAnimatorController;
 		[NonSerialized] string state = "Idle";
 		[NonSerialized] float since;
 		[NonSerialized] Dictionary<string, object> parameters = new Dictionary<string, object>();
 		static readonly Dictionary<int, string> names = new Dictionary<int, string>();
 		public static int StringToHash(string n) { int h = n.GetHashCode() & 0x7fffffff; names[h] = n; return h; }
-		public string State { get { return state; } }
 		public void Play(string n) { Play(n, -1, 0f); }
 		public void Play(string n, int layer) { Play(n, layer, 0f); }
 		public void Play(string n, int layer, float t) { state = n.StartsWith("Base Layer.") ? n.Substring(11) : n; since = Time.time; }
 		public void Play(int hash) { Play(hash, -1, 0f); }
 		public void Play(int hash, int layer) { Play(hash, layer, 0f); }
 		public void Play(int hash, int layer, float t) { string n; Play(names.TryGetValue(hash, out n) ? n : hash.ToString(), layer, t); }
-		public void CrossFade(string n, float d) { Play(n); }
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) { return new AnimatorStateInfo { state = state, start = since, length = 1f }; }
 		public void SetBool(string n, bool v) { parameters[n] = v; }
 		public bool GetBool(string n) { object v; return parameters.TryGetValue(n, out v) && (bool)v; }
-		public void SetTrigger(string n) { parameters[n] = true; }
-		public void ResetTrigger(string n) { parameters.Remove(n); }
-		public void SetInteger(string n, int v) { parameters[n] = v; }
-		public int GetInteger(string n) { object v; return parameters.TryGetValue(n, out v) ? (int)v : 0; }
 		public void SetFloat(string n, float v) { parameters[n] = v; }
 		public float GetFloat(string n) { object v; return parameters.TryGetValue(n, out v) ? (float)v : 0; }
 	}
-	public class Animation : Behaviour { public void Play() { } public void Play(string n) { } public bool isPlaying; }
 
 	// ---- network ----
 	/// An HTTP request on the machine's own HttpClient; isDone turns true when the answer is in.
@@ -339,7 +299,6 @@ namespace UnityEngine
 		readonly Task task;
 		string body = "", err;
 		public readonly string url;
-		public Dictionary<string, string> responseHeaders = new Dictionary<string, string>();
 		public WWW(string url) : this(url, null, null) { }
 		public WWW(string url, byte[] postData) : this(url, postData, null) { }
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
@@ -363,32 +322,16 @@ namespace UnityEngine
 		}
 		public bool isDone { get { return task.IsCompleted; } }
 		public string text { get { return body; } }
-		public byte[] bytes { get { return Encoding.UTF8.GetBytes(body); } }
 		public string error { get { return err; } }
-		public float progress { get { return isDone ? 1 : 0; } }
 		/// Blocks until the answer is in (the player waits for it between frames).
 		public void WaitDone() { task.Wait(); }
 		public void Dispose() { }
 		public static string EscapeURL(string s) { return Uri.EscapeDataString(s ?? "").Replace("%20", "+"); }
-		public static string UnEscapeURL(string s) { return Uri.UnescapeDataString((s ?? "").Replace("+", " ")); }
-	}
-	public class WWWForm
-	{
-		readonly List<string> parts = new List<string>();
-		public void AddField(string k, string v) { parts.Add(WWW.EscapeURL(k) + "=" + WWW.EscapeURL(v)); }
-		public void AddField(string k, int v) { AddField(k, v.ToString()); }
-		public byte[] data { get { return Encoding.UTF8.GetBytes(string.Join("&", parts)); } }
-		public Dictionary<string, string> headers { get { return new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } }; } }
 	}
 }
 
 namespace UnityEngine.SceneManagement
 {
-	public struct Scene { public string name; public int buildIndex; }
-	public static class SceneManager
-	{
-		public static void LoadScene(string name) { Application.LoadLevel(name); }
-		public static void LoadScene(int index) { Application.LoadLevel(index); }
-		public static Scene GetActiveScene() { return new Scene { name = Application.loadedLevelName, buildIndex = Application.loadedLevel }; }
-	}
+	// the game names the namespace; it loads scenes through Application.LoadLevel
+	class Namespace { }
 }
