@@ -159,9 +159,8 @@ namespace SlimePlayer
 			actual.onClick.AddPersistentListener(B.Add<Actual>(actual.gameObject), "Click");
 			Button board = B.Button("LeaderboardButton", config.transform);
 			board.onClick.AddPersistentListener(B.Add<LeaderBoard>(board.gameObject), "Click");
-			SocialManager social = GameObject.Find("SocialManager").GetComponent<SocialManager>();
-			B.Button("ResetAchievementsButton", config.transform, social, "RestAllAchievements");
-			B.Button("LogOutButton", config.transform, social, "LogOut");
+			B.Button("ResetAchievementsButton", config.transform).onClick.AddListener(() => SocialManager.Instance.RestAllAchievements());  // the one kept from the first scene
+			B.Button("LogOutButton", config.transform).onClick.AddListener(() => SocialManager.Instance.LogOut());
 			Button review = B.Button("ReviewButton", config.transform);
 			review.onClick.AddPersistentListener(B.Add<ReviewButton>(review.gameObject, x => x.offlinePanel = offline), "Click");
 			Button policy = B.Button("PolicyButton", config.transform);
