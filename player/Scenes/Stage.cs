@@ -99,14 +99,17 @@ namespace SlimePlayer
 			gm.readyStageName = B.Text("StageName", ready.transform);
 			B.Text("Message", ready.transform, "READY");
 			B.Add<IndexUI>(B.Text("Index", canvas).gameObject);
-			B.Add<NumberDraw>(B.UI("EnemyCount", canvas), n =>
+			NumberDraw count = B.Add<NumberDraw>(B.UI("EnemyCount", canvas), n =>
 			{
 				n.rectComponent = (RectTransform)n.transform;
 				for (int i = 0; i < n.imageNumber.Length; i++) n.imageNumber[i] = B.Image("Digit" + i, n.transform);
 				for (int i = 0; i < n.spriteNumber.Length; i++) n.spriteNumber[i] = B.Sprite(i.ToString());
 			});
-			GameObject count = B.Image("CountDownImage", canvas).gameObject;
-			B.Add<CountDownImage>(count, c => { c.target = board.gameObject; c.sprite = B.Sprites("half", "quarter"); });
+			Image other = B.Image("OtherSetting", B.UI("Hud", canvas).transform);
+			B.Add<OtherSetting>(other.gameObject, o => { o.imageComponent = other; o.rectComponent = (RectTransform)other.transform; o._parent = (RectTransform)canvas; o.spotcheck = true; o.spriteList = new[] { null, B.Sprite("enemies_left"), B.Sprite("boss_hp") }; });
+			B.Add<UISlime>(B.Image("UISlime", canvas).gameObject, u => u._parent = count.transform);
+			GameObject countDown = B.Image("CountDownImage", canvas).gameObject;
+			B.Add<CountDownImage>(countDown, c => { c.target = board.gameObject; c.sprite = B.Sprites("half", "quarter"); });
 			GameObject slider = B.UI("Slider", canvas);
 			slider.AddComponent<Slider>(); slider.AddComponent<SliderControll>();
 			B.Add<FlickAnimation>(B.Image("FlickAnimation", canvas).gameObject).gameObject.AddComponent<Animator>();
@@ -149,7 +152,7 @@ namespace SlimePlayer
 			B.Add<GameoverPanel>(finished, g =>
 			{
 				g.panel = finished; g.textTile = B.Image("TextTile", finished.transform).gameObject; g.clear = B.Sprite("clear"); g.fail = B.Sprite("fail");
-				g.resultSlime = B.Image("ResultSlime", finished.transform, false).gameObject; g.resultSlime.AddComponent<Animator>(); g.countdownImage = count;
+				g.resultSlime = B.Image("ResultSlime", finished.transform, false).gameObject; g.resultSlime.AddComponent<Animator>(); g.countdownImage = countDown;
 			});
 			foreach (Transform panel in new[] { finished.transform, result.transform })
 			{
