@@ -71,6 +71,14 @@ namespace SlimePlayer
 				if (t.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly) != null) { Set(target, field, value); return; }
 		}
 
+		/// A button with its own script, whose onClick calls the script's method (Click by default).
+		public static Button Button<T>(string name, Transform parent, Action<T> fill = null, string method = "Click") where T : MonoBehaviour
+		{
+			Button b = Button(name, parent);
+			b.onClick.AddPersistentListener(Add(b.gameObject, fill), method);
+			return b;
+		}
+
 		public static Sprite Sprite(string name) { return new Sprite { name = name }; }
 		public static Sprite[] Sprites(params string[] names) { return Array.ConvertAll(names, Sprite); }
 		public static TextAsset TextAsset(string name, string text) { return new TextAsset(text) { name = name }; }

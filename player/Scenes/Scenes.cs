@@ -87,6 +87,16 @@ namespace SlimePlayer
 			B.Add<Canvas>(B.UI("Canvas", B.UI("UGUIRootObject").transform));
 		}
 
+		/// The singletons, then the scene's canvas with its CanvasManager (the ads).
+		static Transform SceneCanvas(string name)
+		{
+			Common();
+			Transform canvas = B.UI(name).transform;
+			canvas.gameObject.AddComponent<Canvas>();
+			canvas.gameObject.AddComponent<CanvasManager>();
+			return canvas;
+		}
+
 		static GameObject Clip(string name, Transform parent)
 		{
 			GameObject g = B.Obj(name, parent);
@@ -103,11 +113,9 @@ namespace SlimePlayer
 		}
 
 		/// An Animator whose bool "isHide" follows the panel: true while hidden (the panel is then inactive).
-		static Animator HidingPanel(GameObject panel)
+		static void HidingPanel(GameObject panel)
 		{
-			Animator a = panel.AddComponent<Animator>();
-			a.SetBool("isHide", !panel.activeSelf);
-			return a;
+			panel.AddComponent<Animator>().SetBool("isHide", !panel.activeSelf);
 		}
 		static void Show(GameObject panel, bool on)
 		{
@@ -117,10 +125,7 @@ namespace SlimePlayer
 
 		static void Title()
 		{
-			Common();
-			Transform canvas = B.UI("TitleCanvas").transform;
-			canvas.gameObject.AddComponent<Canvas>();
-			canvas.gameObject.AddComponent<CanvasManager>();
+			Transform canvas = SceneCanvas("TitleCanvas");
 			B.Image("Background", canvas);
 			GameObject cloud = B.Image("Cloud", canvas).gameObject;
 			B.Add<MoveCloud>(cloud, m => m.rect = (RectTransform)cloud.transform);
@@ -129,12 +134,11 @@ namespace SlimePlayer
 			B.Add<ShowVersion>(B.Obj("ShowVersion"), s => s.version = B.Text("Version", canvas));
 			B.Add<ShowUserID>(B.Obj("ShowUserID"), s => s.userID = B.Text("UserID", canvas));
 
-			GameObject offline = B.UI("OfflinePanel", canvas, false);
+			GameObject offline;
+			Panel("OfflinePanel", canvas, out offline, "OfflineCloseButton");
 			B.Text("Message", offline.transform, "网络连接失败");
-			B.Button("OfflineCloseButton", offline.transform).onClick.AddListener(() => offline.SetActive(false));
 
-			Button start = B.Button("StartButton", canvas);
-			start.onClick.AddPersistentListener(B.Add<TitleStartButton>(start.gameObject), "Click");
+			B.Button<TitleStartButton>("StartButton", canvas);
 
 			// ロゴ: パブリッシャーとデベロッパー
 			TitleLogoObjectManager logos = B.Add<TitleLogoObjectManager>(B.UI("Logos", canvas), l => l.offlinePanel = offline);
@@ -149,58 +153,43 @@ namespace SlimePlayer
 			B.Button("ConfigButton", canvas).onClick.AddListener(() => Show(config, true));
 			Button close = B.Button("ConfigCloseButton", config.transform);
 			close.onClick.AddListener(() => Show(config, false));
-			Button bgm = B.Button("BgmButton", config.transform);
-			bgm.onClick.AddPersistentListener(B.Add<BgmButton>(bgm.gameObject, x => x.buttonSprite = B.Sprites("bgm_on", "bgm_off")), "Click");
-			Button se = B.Button("SeButton", config.transform);
-			se.onClick.AddPersistentListener(B.Add<SeButton>(se.gameObject, x => x.buttonSprite = B.Sprites("se_on", "se_off")), "Click");
-			Button login = B.Button("LoginButton", config.transform);
-			login.onClick.AddPersistentListener(B.Add<GooglePlayLogin>(login.gameObject, x => x.button = login), "Click");
-			Button actual = B.Button("AchievementButton", config.transform);
-			actual.onClick.AddPersistentListener(B.Add<Actual>(actual.gameObject), "Click");
-			Button board = B.Button("LeaderboardButton", config.transform);
-			board.onClick.AddPersistentListener(B.Add<LeaderBoard>(board.gameObject), "Click");
+			Button bgm = B.Button<BgmButton>("BgmButton", config.transform, x => x.buttonSprite = B.Sprites("bgm_on", "bgm_off"));
+			Button se = B.Button<SeButton>("SeButton", config.transform, x => x.buttonSprite = B.Sprites("se_on", "se_off"));
+			B.Button<GooglePlayLogin>("LoginButton", config.transform, x => x.button = x.GetComponent<Button>());
+			B.Button<Actual>("AchievementButton", config.transform);
+			B.Button<LeaderBoard>("LeaderboardButton", config.transform);
 			B.Button("ResetAchievementsButton", config.transform).onClick.AddListener(() => SocialManager.Instance.RestAllAchievements());  // the one kept from the first scene
 			B.Button("LogOutButton", config.transform).onClick.AddListener(() => SocialManager.Instance.LogOut());
-			Button review = B.Button("ReviewButton", config.transform);
-			review.onClick.AddPersistentListener(B.Add<ReviewButton>(review.gameObject, x => x.offlinePanel = offline), "Click");
-			Button policy = B.Button("PolicyButton", config.transform);
-			policy.onClick.AddPersistentListener(B.Add<PolicyButton>(policy.gameObject, x => x.offlinePanel = offline), "Click");
-			Button copyright = B.Button("CopyRightButton", config.transform);
-			copyright.onClick.AddPersistentListener(B.Add<CopyRightButton>(copyright.gameObject, x => x.offlinePanel = offline), "Click");
+			B.Button<ReviewButton>("ReviewButton", config.transform, x => x.offlinePanel = offline);
+			B.Button<PolicyButton>("PolicyButton", config.transform, x => x.offlinePanel = offline);
+			B.Button<CopyRightButton>("CopyRightButton", config.transform, x => x.offlinePanel = offline);
 
 			// サポート
-			GameObject cs = B.UI("CSPopUp", canvas, false);
+			GameObject cs;
+			Panel("CSPopUp", canvas, out cs, "CSCloseButton");
 			B.Text("Message", cs.transform, "联系我们");
-			Button csOpen = B.Button("CSPopUpButton", config.transform);
-			csOpen.onClick.AddPersistentListener(B.Add<CSPopUpButton>(csOpen.gameObject, x => x.CSPopUp = cs), "Click");
-			Button csSend = B.Button("CSButton", cs.transform);
-			csSend.onClick.AddPersistentListener(B.Add<CSButton>(csSend.gameObject, x => x.offlinePanel = offline), "Click");
-			B.Button("CSCloseButton", cs.transform).onClick.AddListener(() => cs.SetActive(false));
+			B.Button<CSPopUpButton>("CSPopUpButton", config.transform, x => x.CSPopUp = cs);
+			B.Button<CSButton>("CSButton", cs.transform, x => x.offlinePanel = offline);
 
 			// 終了確認
 			GameObject quit = B.UI("QuitPanel", canvas, false);
 			B.Text("Message", quit.transform, "要退出游戏吗？");
-			Button yes = B.Button("BackYesButton", quit.transform);
-			yes.onClick.AddPersistentListener(B.Add<BackYesButton>(yes.gameObject), "OnClick");
-			Button no = B.Button("BackNoButton", quit.transform);
-			no.onClick.AddPersistentListener(B.Add<BackNoButton>(no.gameObject, x => x.quitPanel = quit), "OnClick");
+			Button yes = B.Button<BackYesButton>("BackYesButton", quit.transform, null, "OnClick");
+			Button no = B.Button<BackNoButton>("BackNoButton", quit.transform, x => x.quitPanel = quit, "OnClick");
 
 			Touches();
 			B.Add<TitleBack>(B.Obj("TitleBack"), t => { t.configPanel = config; t.closeButton = close; t.quitPanel = quit; t.CSPanel = cs; });
 
 			// デバッグ
-			Call<DEBUG_DeleteUserID>("DEBUG_DeleteUserID", canvas);
-			Call<DEBUG_DelteOmotenashiID>("DEBUG_DelteOmotenashiID", canvas);
-			Call<DEBUG_FlickReverse>("DEBUG_FlickReverse", canvas);
-			Call<DEBUG_KamTest>("DEBUG_KamTest", canvas);
+			B.Button<DEBUG_DeleteUserID>("DEBUG_DeleteUserID", canvas);
+			B.Button<DEBUG_DelteOmotenashiID>("DEBUG_DelteOmotenashiID", canvas);
+			B.Button<DEBUG_FlickReverse>("DEBUG_FlickReverse", canvas);
+			B.Button<DEBUG_KamTest>("DEBUG_KamTest", canvas);
 		}
 	
 		static void Maintenance()
 		{
-			Common();
-			Transform canvas = B.UI("MaintenanceCanvas").transform;
-			canvas.gameObject.AddComponent<Canvas>();
-			canvas.gameObject.AddComponent<CanvasManager>();
+			Transform canvas = SceneCanvas("MaintenanceCanvas");
 			B.Add<Mainenance>(B.Obj("Mainenance"), m => m.errText = B.Text("ErrorText", canvas));
 			Button yes = B.Button("MaintainYesButton", canvas);
 			Button no = B.Button("MaintainNoButton", canvas);
@@ -226,10 +215,7 @@ namespace SlimePlayer
 
 		static void Story()
 		{
-			Common();
-			Transform canvas = B.UI("StoryCanvas").transform;
-			canvas.gameObject.AddComponent<Canvas>();
-			canvas.gameObject.AddComponent<CanvasManager>();
+			Transform canvas = SceneCanvas("StoryCanvas");
 			B.Add<StoryBGM>(B.Obj("StoryBGM"));
 			Touches();
 			GameObject story = B.Obj("StoryManager");
@@ -240,8 +226,7 @@ namespace SlimePlayer
 			Text chara = B.Text("Name", box.transform);
 			Text msg = B.Text("Message", box.transform);
 			GameObject wait = B.Image("MessageWait", box.transform).gameObject;
-			Button onoff = B.Button("MsgBoxOnOffButton", canvas);
-			onoff.onClick.AddPersistentListener(B.Add<OpeningMsbBoxOnOff>(onoff.gameObject, o => { o.msgBox = box; o.image = onoff.GetComponent<Image>(); o.on = B.Sprite("box_on"); o.off = B.Sprite("box_off"); }), "Click");
+			Button onoff = B.Button<OpeningMsbBoxOnOff>("MsgBoxOnOffButton", canvas, o => { o.msgBox = box; o.image = o.GetComponent<Image>(); o.on = B.Sprite("box_on"); o.off = B.Sprite("box_off"); });
 			B.Add<StoryManager>(story, m =>
 			{
 				m.story = Stories();
@@ -250,26 +235,23 @@ namespace SlimePlayer
 			});
 			B.Add<isTapped>(B.Image("TapArea", canvas).gameObject, t => t.manager = story);
 			B.Obj("ZucksRelativeBanner", canvas).AddComponent<ZucksAdStartShowRelativeBanner>().frameId = "STORY_BANNER";
-			Button skip = B.Button("SkipButton", canvas);
-			skip.onClick.AddPersistentListener(B.Add<SkipButton>(skip.gameObject), "OnClick");
+			B.Button<SkipButton>("SkipButton", canvas, null, "OnClick");
 			if (SystemManagerSingleton.stageNo == 0) B.Add<OpeningBack>(B.Obj("OpeningBack"));
 			else B.Add<StoryBack>(B.Obj("StoryBack"));
 		}
 	
-		static Button Panel(string name, Transform canvas, out GameObject panel)
+		/// A hidden panel with a button that hides it again.
+		static Button Panel(string name, Transform canvas, out GameObject panel, string closeName = "CloseButton")
 		{
 			GameObject p = panel = B.UI(name, canvas, false);
-			Button close = B.Button("CloseButton", p.transform);
+			Button close = B.Button(closeName, p.transform);
 			close.onClick.AddListener(() => p.SetActive(false));
 			return close;
 		}
 
 		static void StageSelect()
 		{
-			Common();
-			Transform canvas = B.UI("StageSelectCanvas").transform;
-			canvas.gameObject.AddComponent<Canvas>();
-			canvas.gameObject.AddComponent<CanvasManager>();
+			Transform canvas = SceneCanvas("StageSelectCanvas");
 			B.Add<MenuBGM>(B.Obj("MenuBGM"));
 			Touches();
 			Transform map = B.Image("Map", canvas).transform;
@@ -296,8 +278,7 @@ namespace SlimePlayer
 			}
 			foreach (bool endless in new[] { false, true })
 			{
-				Button start = B.Button(endless ? "EndlessStartButton" : "GameStartButton", popup.transform);
-				start.onClick.AddPersistentListener(B.Add<GameStartButton>(start.gameObject, g => { g.nextScene = "Stage"; g.isEndless = endless; }), "Click");
+				Button start = B.Button<GameStartButton>(endless ? "EndlessStartButton" : "GameStartButton", popup.transform, g => { g.nextScene = "Stage"; g.isEndless = endless; });
 				B.Add<PuniButtonEvent>(start.gameObject, p => { p.rect = (RectTransform)start.transform; p.button = start; });
 			}
 			Button extra = B.Button("NormalExtraSwitchButton", popup.transform);
@@ -326,19 +307,16 @@ namespace SlimePlayer
 
 			B.Obj("ZucksBanner", canvas).AddComponent<ZucksAdStartShowBanner>().frameId = "STAGESELECT_BANNER";
 			// 録画 (Lobi) とデバッグ
-			Call<DEBUG_IncrementClearCount>("DEBUG_IncrementClearCount", canvas);
-			Button normalHard = B.Button("DEBUG_NORMALHARD", canvas);
-			normalHard.onClick.AddPersistentListener(B.Add<DEBUG_NORMALHARD>(normalHard.gameObject, d => d.text = B.Text("Label", normalHard.transform)), "Click");
-			Button paladin = B.Button("DEBUG_PaladinOnOff", canvas);
-			paladin.onClick.AddPersistentListener(B.Add<DEBUG_PaladinOnOff>(paladin.gameObject, d => d.text = B.Text("Label", paladin.transform)), "Click");
-			Call<DEBUG_BackToTitle>("DEBUG_BackToTitle", canvas);
+			B.Button<DEBUG_IncrementClearCount>("DEBUG_IncrementClearCount", canvas);
+			B.Button<DEBUG_NORMALHARD>("DEBUG_NORMALHARD", canvas, d => d.text = B.Text("Label", d.transform));
+			B.Button<DEBUG_PaladinOnOff>("DEBUG_PaladinOnOff", canvas, d => d.text = B.Text("Label", d.transform));
+			B.Button<DEBUG_BackToTitle>("DEBUG_BackToTitle", canvas);
 			B.Obj("Back", canvas).AddComponent<Back>();
 			B.Add<LobiButton>(B.Button("LobiButton", canvas).gameObject);
-			Call<DEBUG_Record>("DEBUG_Record", canvas);
-			Call<DEBUG_Stop>("DEBUG_Stop", canvas);
-			Call<DEBUG_Share>("DEBUG_Share", canvas);
-			Button back = B.Button("BackButton", canvas);
-			back.onClick.AddPersistentListener(B.Add<ButtonAction>(back.gameObject, a => a.nextScene = "Title"), "Click");
+			B.Button<DEBUG_Record>("DEBUG_Record", canvas);
+			B.Button<DEBUG_Stop>("DEBUG_Stop", canvas);
+			B.Button<DEBUG_Share>("DEBUG_Share", canvas);
+			Button back = B.Button<ButtonAction>("BackButton", canvas, a => a.nextScene = "Title");
 			B.Add<PuniButtonEvent>(back.gameObject, p => { p.rect = (RectTransform)back.transform; p.button = back; });
 			B.Add<StageSelectBack>(B.Obj("StageSelectBack"), s =>
 			{
@@ -380,10 +358,7 @@ namespace SlimePlayer
 		/// What the three first tutorials share: board, slime, message box, tap area, finger, arrow, music, Escape.
 		static Transform Tutorial<M>(out M manager, out RectTransform board, out GameObject box, out Text msg) where M : MonoBehaviour
 		{
-			Common();
-			Transform canvas = B.UI("TutorialCanvas").transform;
-			canvas.gameObject.AddComponent<Canvas>();
-			canvas.gameObject.AddComponent<CanvasManager>();
+			Transform canvas = SceneCanvas("TutorialCanvas");
 			B.Add<BattleBGM>(B.Obj("BattleBGM"));
 			B.Add<TutorialBack>(B.Obj("TutorialBack"));
 			GameObject bg;
@@ -417,7 +392,7 @@ namespace SlimePlayer
 			DEBUG_TutorialAButton test = B.Obj("DEBUG_TutorialAButton", canvas).AddComponent<DEBUG_TutorialAButton>();
 			B.Button("TEST_NormalButton", canvas, test, "TEST_NormalButtonClick");
 			B.Button("TEST_ReverseButton", canvas, test, "TEST_ReverseButtonClick");
-			Call<DEBUG_SkipTutorial>("DEBUG_SkipTutorial", canvas);
+			B.Button<DEBUG_SkipTutorial>("DEBUG_SkipTutorial", canvas);
 		}
 
 		static void TutorialB()
@@ -495,8 +470,7 @@ namespace SlimePlayer
 		/// AttackManager over the board: its effect layer (tiles and markers), the slime it hits.
 		static AttackManager Attacks(RectTransform board, A_Player player, GameObject owner)
 		{
-			RectTransform effect = (RectTransform)B.UI("Effect", board).transform;
-			effect.sizeDelta = board.sizeDelta;
+			RectTransform effect = Layer("Effect", board);
 			AttackManager m = B.Obj("AttackManager", board.parent).AddComponent<AttackManager>();
 			m.gameManager = owner; m.effectRect = effect; m.effect = effect.gameObject; m.player = player;
 			m.attackPosPrefavs = AttackPrefabs();
@@ -514,16 +488,10 @@ namespace SlimePlayer
 			m.enemy = Enemy<A_Knight>("Knight", 50, 20, 20);
 			m.attackManager = Attacks(board, m.player, m.gameObject);
 			m.colorMsg = B.Image("ColorMessage", canvas, false).gameObject;
-			B.Add<NumberDraw>(B.UI("EnemyCount", canvas), n =>
-			{
-				n.rectComponent = (RectTransform)n.transform;
-				for (int i = 0; i < n.imageNumber.Length; i++) n.imageNumber[i] = B.Image("Digit" + i, n.transform);
-				for (int i = 0; i < n.spriteNumber.Length; i++) n.spriteNumber[i] = B.Sprite(i.ToString());
-			});
+			EnemyCounter(canvas);
 			m.gameFinishedPanel = B.UI("GameFinishedPanel", canvas, false);
 			B.Text("Message", m.gameFinishedPanel.transform, "CLEAR");
-			Button map = B.Button("WorldMapButton", m.gameFinishedPanel.transform);
-			map.onClick.AddPersistentListener(B.Add<ButtonAction>(map.gameObject, a => a.nextScene = "StageSelect"), "Click");
+			B.Button<ButtonAction>("WorldMapButton", m.gameFinishedPanel.transform, a => a.nextScene = "StageSelect");
 		}
 	
 		/// The touch effects: a ring at each click (CursorManager's TapEffect prefab) and the pointer that follows a drag.
@@ -537,6 +505,17 @@ namespace SlimePlayer
 			GameObject pointer = B.Obj("Cursor");
 			pointer.AddComponent<SpriteRenderer>().sprite = B.Sprite("cursor");
 			pointer.AddComponent<Garvevik.Cursor>();
+		}
+	
+		/// The count of enemies left (or the boss's hp), drawn in digit sprites by NumberDraw.
+		static NumberDraw EnemyCounter(Transform canvas)
+		{
+			return B.Add<NumberDraw>(B.UI("EnemyCount", canvas), n =>
+			{
+				n.rectComponent = (RectTransform)n.transform;
+				for (int i = 0; i < n.imageNumber.Length; i++) n.imageNumber[i] = B.Image("Digit" + i, n.transform);
+				for (int i = 0; i < n.spriteNumber.Length; i++) n.spriteNumber[i] = B.Sprite(i.ToString());
+			});
 		}
 	}
 }

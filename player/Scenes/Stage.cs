@@ -31,19 +31,9 @@ namespace SlimePlayer
 			return r;
 		}
 
-		static Button Call<T>(string name, Transform parent, System.Action<T> fill = null, string method = "Click") where T : MonoBehaviour
-		{
-			Button b = B.Button(name, parent);
-			b.onClick.AddPersistentListener(B.Add(b.gameObject, fill), method);
-			return b;
-		}
-
 		static void Stage()
 		{
-			Common();
-			Transform canvas = B.UI("StageCanvas").transform;
-			canvas.gameObject.AddComponent<Canvas>();
-			canvas.gameObject.AddComponent<CanvasManager>();
+			Transform canvas = SceneCanvas("StageCanvas");
 			B.Add<BattleBGM>(B.Obj("BattleBGM"));
 			GameObject bg;
 			RectTransform board = BoardOn(canvas, out bg);
@@ -99,12 +89,7 @@ namespace SlimePlayer
 			gm.readyStageName = B.Text("StageName", ready.transform);
 			B.Text("Message", ready.transform, "READY");
 			B.Add<IndexUI>(B.Text("Index", canvas).gameObject);
-			NumberDraw count = B.Add<NumberDraw>(B.UI("EnemyCount", canvas), n =>
-			{
-				n.rectComponent = (RectTransform)n.transform;
-				for (int i = 0; i < n.imageNumber.Length; i++) n.imageNumber[i] = B.Image("Digit" + i, n.transform);
-				for (int i = 0; i < n.spriteNumber.Length; i++) n.spriteNumber[i] = B.Sprite(i.ToString());
-			});
+			NumberDraw count = EnemyCounter(canvas);
 			Image other = B.Image("OtherSetting", B.UI("Hud", canvas).transform);
 			B.Add<OtherSetting>(other.gameObject, o => { o.imageComponent = other; o.rectComponent = (RectTransform)other.transform; o._parent = (RectTransform)canvas; o.spotcheck = true; o.spriteList = new[] { null, B.Sprite("enemies_left"), B.Sprite("boss_hp") }; });
 			B.Add<UISlime>(B.Image("UISlime", canvas).gameObject, u => u._parent = count.transform);
@@ -117,18 +102,18 @@ namespace SlimePlayer
 			// ポーズ
 			GameObject pause = B.UI("PauseMenuPanel", canvas, false);
 			gm.pauseStageName = B.Text("StageName", pause.transform);
-			Button keep = Call<ContinuKeepButton>("ContinuKeepButton", pause.transform);
-			gm.pauseButton = Call<PauseButton>("PauseButton", canvas, p => { p.pausePanel = pause; p.continueRect = (RectTransform)keep.transform; });
+			Button keep = B.Button<ContinuKeepButton>("ContinuKeepButton", pause.transform);
+			gm.pauseButton = B.Button<PauseButton>("PauseButton", canvas, p => { p.pausePanel = pause; p.continueRect = (RectTransform)keep.transform; });
 			gm.pauseMenuPanel = pause;
-			Call<BackToStageSelectButton>("BackToStageSelectButton", pause.transform);
-			Call<BackToTitletButton>("BackToTitletButton", pause.transform);
+			B.Button<BackToStageSelectButton>("BackToStageSelectButton", pause.transform);
+			B.Button<BackToTitletButton>("BackToTitletButton", pause.transform);
 
 			// チュートリアル: 章の敵とギミックの実演
 			GameObject tutorial = B.UI("Tutorial", canvas, false);
 			gm.tutorial = tutorial;
 			ChapterTutorial(tutorial.transform, gm);
-			Button closeTutorial = Call<CloseTutorialButton>("CloseTutorialButton", tutorial.transform, c => { c.tutorial = tutorial; c.pausePanel = pause; });
-			Call<TutorialButton>("TutorialButton", pause.transform, t => { t.tutorial = tutorial; t.closeTutorial = closeTutorial.GetComponent<Image>(); t.closeSprite = B.Sprite("close"); });
+			Button closeTutorial = B.Button<CloseTutorialButton>("CloseTutorialButton", tutorial.transform, c => { c.tutorial = tutorial; c.pausePanel = pause; });
+			B.Button<TutorialButton>("TutorialButton", pause.transform, t => { t.tutorial = tutorial; t.closeTutorial = closeTutorial.GetComponent<Image>(); t.closeSprite = B.Sprite("close"); });
 
 			// 結果
 			GameObject result = B.UI("ResultPanel", canvas, false);
@@ -156,19 +141,17 @@ namespace SlimePlayer
 			});
 			foreach (Transform panel in new[] { finished.transform, result.transform })
 			{
-				Button tweet = Call<MyTwitterShare>("TwitterButton", panel, t => t.stageText = gm.readyStageName, "TwitterShareOnClick");
-				Button replay = Call<ButtonAction>("ReplayButton", panel, a => a.nextScene = "Stage");
+				B.Button<MyTwitterShare>("TwitterButton", panel, t => t.stageText = gm.readyStageName, "TwitterShareOnClick");
+				Button replay = B.Button<ButtonAction>("ReplayButton", panel, a => a.nextScene = "Stage");
 				replay.gameObject.AddComponent<ReplayButton>();
-				Button map = Call<ButtonAction>("WorldMapButton", panel, a => a.nextScene = "StageSelect");
+				Button map = B.Button<ButtonAction>("WorldMapButton", panel, a => a.nextScene = "StageSelect");
 				B.Add<WorldMapButton>(map.gameObject, w => { w.rect = (RectTransform)map.transform; w.image = map.GetComponent<Image>(); w.clearSprite = B.Sprite("map_clear"); w.failSprite = B.Sprite("map_fail"); w.storySprite = B.Sprite("map_story"); });
 			}
 			// デバッグ
-			Call<DEBUG_CLEAR>("DEBUG_CLEAR", canvas, d => d.gameManager = gm);
-			Button invisible = B.Button("DEBUG_INVISIBLEBUTTON", canvas);
-			invisible.onClick.AddPersistentListener(B.Add<DEBUG_INVISIBLEBUTTON>(invisible.gameObject, d => d.text = B.Text("Label", invisible.transform)), "Click");
-			GameObject movie = B.UI("MovieConfigPanel", canvas, false);
-			Button movieClose = B.Button("CloseButton", movie.transform);
-			movieClose.onClick.AddListener(() => movie.SetActive(false));
+			B.Button<DEBUG_CLEAR>("DEBUG_CLEAR", canvas, d => d.gameManager = gm);
+			B.Button<DEBUG_INVISIBLEBUTTON>("DEBUG_INVISIBLEBUTTON", canvas, d => d.text = B.Text("Label", d.transform));
+			GameObject movie;
+			Button movieClose = Panel("MovieConfigPanel", canvas, out movie);
 			B.Add<StageBack>(B.Obj("StageBack"), b =>
 			{
 				b.readyPanel = ready; b.pauseMenuPanel = pause; b.resultPanel = result; b.gameFinishedPanel = finished; b.tutorial = tutorial; b.movieConfigPanel = movie;
