@@ -12,22 +12,11 @@ namespace SlimePlayer
 {
 	public static partial class Scenes
 	{
-		/// Build order (Application.loadedLevel); StatusCheck skips level 8, the Maintenance scene.
-		public static readonly string[] Names = { "Splash", "Title", "Story", "TutorialA", "TutorialB", "TutorialC", "StageSelect", "Stage", "Maintenance" };
+		/// The setups in build order (Application.loadedLevel); StatusCheck skips level 8, the Maintenance scene.
+		static readonly Action[] setups = { Splash, Title, Story, TutorialA, TutorialB, TutorialC, StageSelect, Stage, Maintenance };
+		public static readonly string[] Names = Array.ConvertAll(setups, a => a.Method.Name);
 
-		static readonly Dictionary<string, Action> setups = new Dictionary<string, Action>
-		{
-			{ "Splash", Splash }, { "Title", Title }, { "Maintenance", Maintenance }, { "Story", Story }, { "StageSelect", StageSelect },
-			{ "TutorialA", TutorialA }, { "TutorialB", TutorialB }, { "TutorialC", TutorialC }, { "Stage", Stage },
-		};
-
-		public static bool Build(string name)
-		{
-			Action a;
-			if (!setups.TryGetValue(name, out a)) { Engine.Print("scene " + name + " has no setup"); return false; }
-			a();
-			return true;
-		}
+		public static void Build(string name) { setups[Array.IndexOf(Names, name)](); }
 
 		/// The Resources assets the scripts load by path.
 		public static void Assets()

@@ -76,22 +76,15 @@ namespace GooglePlayGames
 			Engine.Print("social: score " + score + " to " + board);
 			if (cb != null) cb(true);
 		}
-		public void ReportProgress(string id, double progress, Action<bool> cb)
+		public void ReportProgress(string id, double progress, Action<bool> cb) { Achieve(id, old => Math.Max(old, progress), " " + progress, cb); }
+		public void IncrementAchievement(string id, int steps, Action<bool> cb) { Achieve(id, old => old + steps, " +" + steps, cb); }
+		void Achieve(string id, Func<double, double> next, string said, Action<bool> cb)
 		{
 			if (!user.signedIn) { if (cb != null) cb(false); return; }
 			double old;
 			achievements.TryGetValue(id, out old);
-			achievements[id] = Math.Max(old, progress);
-			Engine.Print("social: achievement " + id + " " + progress);
-			if (cb != null) cb(true);
-		}
-		public void IncrementAchievement(string id, int steps, Action<bool> cb)
-		{
-			if (!user.signedIn) { if (cb != null) cb(false); return; }
-			double old;
-			achievements.TryGetValue(id, out old);
-			achievements[id] = old + steps;
-			Engine.Print("social: achievement " + id + " +" + steps);
+			achievements[id] = next(old);
+			Engine.Print("social: achievement " + id + said);
 			if (cb != null) cb(true);
 		}
 		public void ShowAchievementsUI() { Engine.Print("social: show achievements"); }

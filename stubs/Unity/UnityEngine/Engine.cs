@@ -20,8 +20,8 @@ namespace UnityStandIn
 	{
 		/// Where everything the engine prints goes (the console, or a test's writer).
 		public static TextWriter Out = Console.Out;
-		/// Builds the objects of a named scene; returns false when no such scene exists.
-		public static Func<string, bool> SceneBuilder = n => false;
+		/// Builds the objects of a scene named in SceneNames.
+		public static Action<string> SceneBuilder = n => { };
 		/// The scene names in build order (Application.loadedLevel is an index into it).
 		public static List<string> SceneNames = new List<string>();
 		public static float FrameTime = 1f / 60f;

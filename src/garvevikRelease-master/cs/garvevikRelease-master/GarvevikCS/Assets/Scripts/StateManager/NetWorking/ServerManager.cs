@@ -87,11 +87,11 @@ namespace Garvevik
 				err.message = Field(answer, "message");
 				err.result_code = Field(answer, "result_code");
 				err.url = Field(answer, "url");
-				err.url_flg = Field(answer, "url_flg") == "True" || Field(answer, "url_flg") == "1";
+				err.url_flg = Flag(answer, "url_flg");
 				err.url_button = Field(answer, "url_button");
 				err.cancel_button = Field(answer, "cancel_button");
-				err.show_alert = Field(answer, "show_alert") == "True" || Field(answer, "show_alert") == "1";
-				err.application_flg = Field(answer, "application_flg") == "True" || Field(answer, "application_flg") == "1";
+				err.show_alert = Flag(answer, "show_alert");
+				err.application_flg = Flag(answer, "application_flg");
 			}
 			if (onError != null) {
 				onError(err);
@@ -101,6 +101,12 @@ namespace Garvevik
 		static string Field(IDictionary json, string key)
 		{
 			return json.Contains(key) && json[key] != null ? json[key].ToString() : string.Empty;
+		}
+
+		// true / 1 のフラグ
+		static bool Flag(IDictionary json, string key)
+		{
+			return Field(json, key) == "True" || Field(json, key) == "1";
 		}
 	}
 }
