@@ -19,19 +19,24 @@ namespace Game.Tests
 
 		static A_Player Slime { get { return Object.FindObjectOfType<A_Player>(); } }
 
-		/// Stays, then dies in the attack; a second slime flicks out of the warned cells and lives.
-		static void Dodge(string rows, string warned, string flick, float until, string gimmicks = "")
+		/// Runs until the board shows the mark (its warning), and gives what it showed.
+		static string Until(Launch game, string mark)
 		{
-			var game = Fight(rows, gimmicks);
 			string said = "";
-			for (int i = 0; i < 30 && !said.Contains(warned); i++) said = game.Run("wait 0.2; show");
-			Assert.Contains(warned, said);
+			for (int i = 0; i < 30 && !said.Contains(mark); i++) said = game.Run("wait 0.2; show");
+			return said;
+		}
+
+		/// Stays, then dies in the attack; a second slime flicks out of the warned cells and lives.
+		static void Dodge(string rows, string warned, string flick, float until)
+		{
+			var game = Fight(rows);
+			Assert.Contains(warned, Until(game, warned));
 			game.Run("wait " + until);
 			Assert.Equal(NORMALSTATUS.DEAD, Slime.GetNormalStatus());
 
-			game = Fight(rows, gimmicks);
-			said = "";
-			for (int i = 0; i < 30 && !said.Contains(warned); i++) said = game.Run("wait 0.2; show");
+			game = Fight(rows);
+			Until(game, warned);
 			game.Run("flick " + flick + "; wait " + until);
 			Assert.NotEqual(NORMALSTATUS.DEAD, Slime.GetNormalStatus());
 		}
