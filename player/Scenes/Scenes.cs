@@ -267,7 +267,11 @@ namespace SlimePlayer
 			}
 			foreach (bool endless in new[] { false, true })
 			{
-				Button start = B.Button<GameStartButton>(endless ? "EndlessStartButton" : "GameStartButton", popup.transform, g => { g.nextScene = "Stage"; g.isEndless = endless; });
+				Button start = B.Button(endless ? "EndlessStartButton" : "GameStartButton", popup.transform);
+				if (endless) start.onClick.AddPersistentListener(select, "SelectStage", 0); // エンドレスは章の最初のステージ
+				GameStartButton g = B.Add<GameStartButton>(start.gameObject, x => { x.nextScene = "Stage"; x.isEndless = endless; });
+				start.onClick.AddPersistentListener(g, "Click");
+				if (!endless) select.startButton = g;
 				B.Add<PuniButtonEvent>(start.gameObject, p => { p.rect = (RectTransform)start.transform; p.button = start; });
 			}
 			Button extra = B.Button("NormalExtraSwitchButton", popup.transform);

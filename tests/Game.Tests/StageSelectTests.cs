@@ -38,13 +38,43 @@ namespace Game.Tests
 		{
 			var game = WithClears(7);
 			string said = game.Run("wait 0.5; click Chapter2; wait 0.5; click Stage2; wait 0.5; click EndlessStartButton; wait 1");
-			Assert.Equal(1, SystemManagerSingleton.stageId);
+			Assert.Equal(0, SystemManagerSingleton.stageId); // the endless run starts from the chapter's first stage
 			Assert.Equal(GAMEMODE.ENDLESS, SystemManagerSingleton.gameMode);
 			Assert.Contains("scene: Stage", said);
 			game = game.Again("StageSelect");
 			game.Run("wait 0.5; click Chapter1; wait 0.5; click Stage1; wait 0.5; click GameStartButton; wait 1");
 			Assert.Equal(GAMEMODE.NORMAL, SystemManagerSingleton.gameMode);
 			Assert.Equal("Stage", Application.loadedLevelName);
+		}
+
+		[Fact]
+		public void ARaisedChapterKeepsOnlyItsOpenStagesAndItsExtraOnlyWhereCleared()
+		{
+			var game = WithClears(7);
+			game.Run("wait 0.5; click Chapter1; wait 0.5; click Stage6; click NormalExtraSwitchButton; click CloseButton; wait 0.5; click Chapter2; wait 0.5");
+			Assert.Equal(0, SystemManagerSingleton.stageId);
+			Assert.False(SystemManagerSingleton.hardFlg);
+			game.Run("click Stage2; click CloseButton; wait 0.5; click Chapter2; wait 0.5");
+			Assert.Equal(1, SystemManagerSingleton.stageId);
+			SystemManagerSingleton.stageId = 6; // after the ending
+			game.Run("click CloseButton; wait 0.5; click Chapter1; wait 0.5");
+			Assert.Equal(0, SystemManagerSingleton.stageId);
+		}
+
+		[Fact]
+		public void AChaptersFirstStageAndTheLastBossStartThroughTheirStoryUntilCleared()
+		{
+			var game = WithClears(6);
+			Assert.Contains("scene: Story", game.Run("wait 0.5; click Chapter2; wait 0.5; click GameStartButton; wait 1.5"));
+			game = WithClears(47);
+			game.Run("wait 0.5; click Chapter8; wait 0.5");
+			GameStartButton start = GameObject.Find("GameStartButton").GetComponent<GameStartButton>();
+			Assert.Equal("Stage", start.nextScene);
+			game.Run("click Stage6; wait 0.1");
+			Assert.Equal("Story", start.nextScene);
+			SystemManagerSingleton.clearCount = 48;
+			game.Run("wait 0.1");
+			Assert.Equal("Stage", start.nextScene);
 		}
 
 		[Fact]

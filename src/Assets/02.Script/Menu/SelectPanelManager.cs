@@ -7,17 +7,29 @@ public class SelectPanelManager : MonoBehaviour {
 	public GameObject popup;
 	public Button[] stageButtons;
 	public NormalExtraSwitchButton switchButton;
+	public GameStartButton startButton;
 
 	void Update () {
 		// エクストラはその章を全部クリアしてから。ステージはクリアした数まで選べる
 		switchButton.isExtraEnabled = (SystemManagerSingleton.stageNo + 1) * 6 <= SystemManagerSingleton.clearCount;
 		for (int i = 0; i < stageButtons.Length; i++) {
-			stageButtons [i].interactable = SystemManagerSingleton.hardFlg || SystemManagerSingleton.stageNo * 6 + i <= SystemManagerSingleton.clearCount;
+			stageButtons [i].interactable = IsOpen (i);
 		}
+		// 2章からの最初のステージと魔王戦は、クリアするまでストーリーから
+		int id = SystemManagerSingleton.stageId;
+		startButton.nextScene = (id == 0 && SystemManagerSingleton.stageNo > 0 || SystemManagerSingleton.stageNo == 7 && id == 5) && SystemManagerSingleton.stageNo * 6 + id >= SystemManagerSingleton.clearCount ? "Story" : "Stage";
 	}
 
-	// すぐにポップアップを上げる
+	bool IsOpen (int id) {
+		return SystemManagerSingleton.hardFlg || SystemManagerSingleton.stageNo * 6 + id <= SystemManagerSingleton.clearCount;
+	}
+
+	// すぐにポップアップを上げる。エクストラが未開放の章はノーマル、開いていないステージは章の最初から
 	public void ForceUP () {
+		SystemManagerSingleton.hardFlg &= (SystemManagerSingleton.stageNo + 1) * 6 <= SystemManagerSingleton.clearCount;
+		if (SystemManagerSingleton.stageId > 5 || !IsOpen (SystemManagerSingleton.stageId)) {
+			SystemManagerSingleton.stageId = 0;
+		}
 		popup.SetActive (true);
 	}
 
