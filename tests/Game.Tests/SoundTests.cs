@@ -16,6 +16,8 @@ namespace Game.Tests
 			Assert.Contains("bgm: play bgm2_menu", new Launch("StageSelect").Run("wait 0.1"));
 			Assert.Contains("bgm: play bgm0_stage", new Launch("Stage", stage: "1-1").Run("wait 0.1"));
 			Assert.Contains("bgm: play bgm1_boss", new Launch("Stage", stage: "8-1").Run("wait 0.1"));
+			Assert.Contains("bgm: stop bgm2_menu", new Launch("StageSelect").Run("wait 0.5; click Chapter1; wait 0.5; click GameStartButton; wait 1.2"));
+			Assert.Contains("bgm: stop bgm0_stage", new Launch("Stage", stage: "1-1").Run("wait 3; click PauseButton; wait 0.5; click BackToTitletButton; wait 1.2"));
 
 			// the clear music, then the result music that was paused resumes
 			game = new Launch("Stage", stage: "1-1");

@@ -26,6 +26,7 @@ public class GameStartButton : MonoBehaviour
         {
             SystemManagerSingleton.gameMode = GAMEMODE.NORMAL;
         }
+        SingletonMonoBehaviour<SoundPlayer>.Instance.FadeBGMTime(SoundPlayer.BgmFade.Out, 0.5f);
         SingletonMonoBehaviour<CurtainManagerSingleton>.Instance.MoveScene(nextScene);
     }
 }

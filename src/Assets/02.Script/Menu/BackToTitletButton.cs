@@ -12,7 +12,8 @@ public class BackToTitletButton : MonoBehaviour {
     }
 
     public void Click() {
-        SingletonMonoBehaviour<SoundPlayer>.Instance.FadeBGMTime(2, SoundPlayer.BgmFade.Out,0.4f, 0);
+        SingletonMonoBehaviour<SoundPlayer>.Instance.FadeBGMTime(0, SoundPlayer.BgmFade.Out,0.4f, 0);
+        SingletonMonoBehaviour<SoundPlayer>.Instance.FadeBGMTime(1, SoundPlayer.BgmFade.Out,0.4f, 0);
 
         
         SystemManagerSingleton.pauseFlg = false;
