@@ -22,8 +22,8 @@ public class IndexUI : MonoBehaviour {
 			instance.text = "SCORE";
 		}
 
-        if( SystemManagerSingleton.stageNo    == 3 && 
-            SystemManagerSingleton.stageId    == 4 ) {
+        if( SystemManagerSingleton.stageNo    == 7 && 
+            SystemManagerSingleton.stageId    == 5 ) {
             instance.text = "魔王剩下的H";
         }
     }

@@ -30,8 +30,9 @@ namespace Game.Tests
 		[Fact]
 		public void TheLastBossChasesIsHurtByAttacksAndFallsToClearTheStage()
 		{
+			Assert.Contains("Index: SCORE", new Launch("Stage", stage: "4-5").Run("wait 0.1; show"));
 			var game = new Launch("Stage", stage: "8-6");
-			game.Run("wait 2.1");
+			Assert.Contains("Index: 魔王剩下的H", game.Run("wait 2.1; show"));
 			A_Satan satan = Object.FindObjectOfType<A_Satan>();
 			Assert.Equal(100, SystemManagerSingleton.satanHp);
 			// arrows down her column hurt her while she waits to move

@@ -71,13 +71,20 @@ namespace Game.Tests
 			UntilResult(game);
 			Assert.Equal(second + "," + first + "," + SystemManagerSingleton.score, SaveDataManager.GetString("Ranking0", ""));
 
-			// the stage select's ranking panel shows them
+			// the stage select's ranking panel shows them once each, and each chapter its own
+			string saved = SaveDataManager.GetString("Ranking0", "");
+			int third = SystemManagerSingleton.score;
 			game = game.Again("StageSelect");
-			SaveDataManager.SetInt("clearCount", 6);
-			SystemManagerSingleton.clearCount = 6;
-			SystemManagerSingleton.score = 0;
+			SaveDataManager.SetInt("clearCount", 12);
+			SaveDataManager.SetString("Ranking1", "30,20,10");
+			SystemManagerSingleton.clearCount = 12;
+			SystemManagerSingleton.score = third;  // the last run, as back from the stage
 			game.Run("wait 0.5; click Chapter1; wait 0.5; click DisplayRankingButton");
 			Assert.Equal(second.ToString(), GameObject.Find("StageSelectCanvas/RankingPanel/Rank1").GetComponent<Text>().text);
+			Assert.Equal(third.ToString(), GameObject.Find("StageSelectCanvas/RankingPanel/Rank3").GetComponent<Text>().text);
+			Assert.Equal(saved, SaveDataManager.GetString("Ranking0", ""));
+			game.Run("key Escape; wait 0.5; click CloseButton; wait 0.5; click Chapter2; wait 0.5; click DisplayRankingButton");
+			Assert.Equal("30", GameObject.Find("StageSelectCanvas/RankingPanel/Rank1").GetComponent<Text>().text);
 		}
 
 		[Fact]

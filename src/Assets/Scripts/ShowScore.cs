@@ -8,7 +8,7 @@ public class ShowScore : MonoBehaviour {
     public GameObject rank2;
     public GameObject rank3;
 
-	void Awake () {
+	void OnEnable () {
         int[] ranking = new int[4];
         string s = Garvevik.SaveDataManager.GetString("Ranking" + SystemManagerSingleton.stageNo, "");
         if (s != "") {
@@ -17,7 +17,6 @@ public class ShowScore : MonoBehaviour {
             ranking[1] = int.Parse(sArray[1]);
             ranking[2] = int.Parse(sArray[2]);
         }
-        ranking[3] = SystemManagerSingleton.score;
         System.Array.Sort(ranking);
         score.gameObject.GetComponent<Text>().text = SystemManagerSingleton.score.ToString();
         rank1.gameObject.GetComponent<Text>().text = ranking[3].ToString();
