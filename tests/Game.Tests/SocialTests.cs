@@ -54,8 +54,12 @@ namespace Game.Tests
 			game.Run("click LoginButton; click ResetAchievementsButton");
 			Assert.Equal("Reset ALL Achievements ?", GameObject.Find("UGUIRootObject/Canvas/Dialog(Clone)/Message").GetComponent<Text>().text);
 			Assert.Equal("OK", GameObject.Find("UGUIRootObject/Canvas/Dialog(Clone)/Button1/Label").GetComponent<Text>().text);
+			Social.ReportProgress("ACHIEVEMENT_ID_1", 100, null);
 			game.Run("click Button2");
 			Assert.Null(GameObject.Find("UGUIRootObject/Canvas/Dialog(Clone)"));
+			Assert.NotEmpty(GooglePlayGames.PlayGamesPlatform.Instance.achievements);  // Cancel keeps them
+			Assert.Contains("social: achievements reset", game.Run("click ResetAchievementsButton; click Button1"));
+			Assert.Empty(GooglePlayGames.PlayGamesPlatform.Instance.achievements);
 		}
 	}
 }

@@ -60,5 +60,7 @@ namespace UnityEngine.SocialPlatforms.GameCenter
 	public static class GameCenterPlatform
 	{
 		public static void ShowDefaultAchievementCompletionBanner(bool value) { UnityStandIn.Engine.Print("social: gamecenter banner " + value); }
+		/// Empties the achievements that the local platform keeps.
+		public static void ResetAllAchievements(Action<bool> callback) { GooglePlayGames.PlayGamesPlatform.Instance.achievements.Clear(); UnityStandIn.Engine.Print("social: achievements reset"); callback(true); }
 	}
 }

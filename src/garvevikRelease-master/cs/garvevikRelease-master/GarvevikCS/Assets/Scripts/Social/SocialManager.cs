@@ -132,7 +132,7 @@ namespace Garvevik
 			if (param != "1") {
 				return;
 			}
-
+			UnityEngine.SocialPlatforms.GameCenter.GameCenterPlatform.ResetAllAchievements((bool success) => Debug.Log("ResetAllAchievements " + success));
 		}
 		
 		public void RestAllAchievements()
