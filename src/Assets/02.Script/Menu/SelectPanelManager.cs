@@ -11,7 +11,7 @@ public class SelectPanelManager : MonoBehaviour {
 
 	void Update () {
 		// エクストラはその章を全部クリアしてから。ステージはクリアした数まで選べる
-		switchButton.isExtraEnabled = (SystemManagerSingleton.stageNo + 1) * 6 <= SystemManagerSingleton.clearCount;
+		switchButton.isExtraEnabled = IsExtraOpen ();
 		for (int i = 0; i < stageButtons.Length; i++) {
 			stageButtons [i].interactable = IsOpen (i);
 		}
@@ -20,13 +20,17 @@ public class SelectPanelManager : MonoBehaviour {
 		startButton.nextScene = (id == 0 && SystemManagerSingleton.stageNo > 0 || SystemManagerSingleton.stageNo == 7 && id == 5) && SystemManagerSingleton.stageNo * 6 + id >= SystemManagerSingleton.clearCount ? "Story" : "Stage";
 	}
 
+	bool IsExtraOpen () {
+		return (SystemManagerSingleton.stageNo + 1) * 6 <= SystemManagerSingleton.clearCount;
+	}
+
 	bool IsOpen (int id) {
 		return SystemManagerSingleton.hardFlg || SystemManagerSingleton.stageNo * 6 + id <= SystemManagerSingleton.clearCount;
 	}
 
 	// すぐにポップアップを上げる。エクストラが未開放の章はノーマル、開いていないステージは章の最初から
 	public void ForceUP () {
-		SystemManagerSingleton.hardFlg &= (SystemManagerSingleton.stageNo + 1) * 6 <= SystemManagerSingleton.clearCount;
+		SystemManagerSingleton.hardFlg &= IsExtraOpen ();
 		if (SystemManagerSingleton.stageId > 5 || !IsOpen (SystemManagerSingleton.stageId)) {
 			SystemManagerSingleton.stageId = 0;
 		}
