@@ -92,6 +92,7 @@ public class NumberDraw : MonoBehaviour {
             imageNumber[4].sprite = spriteNumber[(SystemManagerSingleton.satanHp / 10000) % 10];
 
 
+            gainWidth = 0;
             for( int i = 4 ; i >= 0 ; i-- ) {
                 switch( i ) {
                     case 4:

@@ -389,7 +389,7 @@ public class SoundPlayer : SingletonMonoBehaviour<SoundPlayer>
                 if (SElastPlayedTime[index] + 10 < DateTime.Now.Ticks / 10000)
                 {
                     SEsources[i].clip = SE[index];
-                    SEsources[i].volume = seClip[index].GetComponent<AudioSource>().volume;
+                    SEsources[i].volume = seClip[index].GetComponent<AudioSource>().volume * vol;
                     SEsources[i].Play();
                     SeFadeFlag[i] = 0;
                     SEFadeVol[i] = 0;

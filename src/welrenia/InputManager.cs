@@ -15,7 +15,7 @@ public class InputManager : MonoBehaviour
 	private Vector2 fingerStartPos = Vector2.zero;
 	private Vector2 fingerEndPos = Vector2.zero;
 	private bool isSwipe;
-	private float minSwipeDist = 38400f / Screen.height;
+	private float minSwipeDist;
 	int swipeDir = (int)SWIPEDIR.NONE;
 
     //追加 ダブルタップしてから入力を受け付ける
@@ -24,6 +24,11 @@ public class InputManager : MonoBehaviour
 
     // 滑り検査
 	private bool isMoved;
+
+	void Awake()
+	{
+		minSwipeDist = 38400f / Screen.height;
+	}
 
 	void Update()
 	{
@@ -48,6 +53,7 @@ public class InputManager : MonoBehaviour
 				//カーソル外
 				case TouchPhase.Canceled:
 					isSwipe = false;
+					isMoved = false;
 					break;
 
 				//スワイプ

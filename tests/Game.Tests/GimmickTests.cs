@@ -134,6 +134,23 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheOrbComesBackInEachOfItsThreeCorners()
+		{
+			var seen = new System.Collections.Generic.HashSet<Vector2>();
+			for (int seed = 1; seed <= 8; seed++)
+			{
+				var game = new Launch("Stage", stage: "1-1", seed: seed);
+				Object.FindObjectOfType<GameManager>().stageText[0] = new TextAsset("3000,2,1,2");
+				Object.FindObjectOfType<GameManager>().stageGimickText[0] = new TextAsset("1,1,0,8");
+				game.Run("wait 2.1");
+				Walk(game, new Vector2(1, 1));
+				game.Run("wait 12.2");
+				seen.Add(Object.FindObjectOfType<Ove>().GetNowUvPos());
+			}
+			Assert.Equal(new[] { new Vector2(1, 1), new Vector2(1, 6), new Vector2(6, 6) }, System.Linq.Enumerable.OrderBy(seen, v => v.x * 10 + v.y));
+		}
+
+		[Fact]
 		public void WoodBlocksTheSlime()
 		{
 			var game = On("3,5,0,9");

@@ -200,7 +200,7 @@ public class ArcherAttackPos : AttackPos {
                 image.fillAmount = 0.5f;
                 break;
             case 4:
-                image.fillAmount = 0.35f;
+                image.fillAmount = 0.6f;
                 break;
             case 5:
                 image.fillAmount = 0.7f;

@@ -335,7 +335,7 @@ public class GameManager : MonoBehaviour
 				NormalStageCycle();
 			}
 
-			if(((spawnList.Count <= spawnAndDeleteCount.y) && (selectMode == GAMEMODE.NORMAL)) && ((bombList.Count <= 0) && (attackManager.GetAttackPosList().Count <= 0)))
+			if(gameStatus != GAMESTATUS.GAMEOVER && ((spawnList.Count <= spawnAndDeleteCount.y) && (selectMode == GAMEMODE.NORMAL)) && ((bombList.Count <= 0) && (attackManager.GetAttackPosList().Count <= 0)))
 			{
 				gameStatus = GAMESTATUS.GAMECLEAR;
 				SystemManagerSingleton.stageClearFlg = true;
@@ -345,7 +345,7 @@ public class GameManager : MonoBehaviour
 			if(SystemManagerSingleton.stageNo == 7 && SystemManagerSingleton.stageId == 5)
 			{
 				satanComponent.SetTimer (timer);
-				if(SystemManagerSingleton.satanHp <=0)
+				if(gameStatus != GAMESTATUS.GAMEOVER && SystemManagerSingleton.satanHp <=0)
 				{
 					SetGameStatus (GAMESTATUS.END);
 					SystemManagerSingleton.stageClearFlg = true;
@@ -484,7 +484,7 @@ public class GameManager : MonoBehaviour
 	/// </summary>
 	void StageGimickLoadCSV()
 	{
-		if(stageGimickText[(selectStageNo * 6) + (selectStageId)] != null)
+		if((SystemManagerSingleton.hardFlg ? stageGimickTextHard : stageGimickText)[(selectStageNo * 6) + (selectStageId)] != null)
 		{
 			char[] splitChar = { '\r', '\n' };
 			string[] lines;

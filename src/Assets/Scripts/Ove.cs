@@ -84,7 +84,7 @@ public class Ove : GimickBase
             case 1:
                 nowUvPos = new Vector2(1, 6);
                 break;
-            case 2: nowUvPos = new Vector2(1, 6); break;
+            case 2: nowUvPos = new Vector2(6, 6); break;
             case 3: nowUvPos = new Vector2(6, 6); break;
         }
 

@@ -70,7 +70,7 @@ public class Plant : GimickBase
 
     void RespawnPoint()
     {
-        int i = (int)Random.Range(0f, 7f - Mathf.Epsilon);
+        int i = (int)Random.Range(0f, 8f - Mathf.Epsilon);
 
         switch (i)
         {

@@ -236,7 +236,7 @@ public class StoryManager : MonoBehaviour,TapAreaInterface {
 
 	IEnumerator loadBGMAfter(){
 		BGMID bgmID = story [storySelector].messagelist [storyStatus + 1].bgm;
-		yield return new WaitForSeconds ( (int)story[storySelector].messagelist [storyStatus + 1].delayTime );
+		yield return new WaitForSeconds ( story[storySelector].messagelist [storyStatus + 1].delayTime );
 		if ( bgmID != BGMID.bgm_none) {
 			SingletonMonoBehaviour<SoundPlayer>.Instance.PlayBGMFade ((int)bgmID, 0.5f , -1 , true );
 		} else {

@@ -53,7 +53,7 @@ public class A_Satan : Actor
         moveStatus = MOVESTATUS.STAY;
         attackStatus = ATTACKSTATUS.NONE;
 
-        accel = new Vector2((parentSize.x / 6 / (500 * moveSpeed)), (parentSize.y / 6 / 500 * moveSpeed));
+        accel = new Vector2((parentSize.x / 6 / (500 * moveSpeed)), (parentSize.y / 6 / (500 * moveSpeed)));
 
         // キャラクターのスケール
         actorRectTraComponent.localScale = _parent.localScale;

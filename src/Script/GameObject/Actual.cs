@@ -31,6 +31,7 @@ public class Actual : MonoBehaviour
 				 
 				}
 				else{
+			loginFailPanel.SetActive(true);
 			return;
 			}
 			});

@@ -55,28 +55,28 @@ public class CyPush : MonoBehaviour
 	//通知の有効無効を設定
 	public static void setNotificationsEnabled (bool enabled)
 	{
-		AndroidJavaClass cypush = new AndroidJavaClass ("jp.co.dortedor.sdk.CyPushAPI");
+		using AndroidJavaClass cypush = new AndroidJavaClass ("jp.co.dortedor.sdk.CyPushAPI");
 		cypush.CallStatic ("setNotificationsEnabled", enabled);
 	}
 	
 	//通知の有効無効を取得
 	public static bool isNotificationsEnabled ()
 	{
-		AndroidJavaClass cypush = new AndroidJavaClass ("jp.co.dortedor.sdk.CyPushAPI");
+		using AndroidJavaClass cypush = new AndroidJavaClass ("jp.co.dortedor.sdk.CyPushAPI");
 		return cypush.CallStatic<bool> ("isNotificationsEnabled");
 	}
 	
 	//通知設定ダイアログの有効無効を設定
 	public static void setEnableNotificationDialog (bool enabled)
 	{
-		AndroidJavaClass cypush = new AndroidJavaClass ("jp.co.dortedor.sdk.CyPushAPI");
+		using AndroidJavaClass cypush = new AndroidJavaClass ("jp.co.dortedor.sdk.CyPushAPI");
 		cypush.CallStatic ("setEnableNotificationDialog", enabled);
 	}
 	
 	//通知設定ダイアログの有効無効を取得
 	public static bool isEnableNotificationDialog ()
 	{
-		AndroidJavaClass cypush = new AndroidJavaClass ("jp.co.dortedor.sdk.CyPushAPI");
+		using AndroidJavaClass cypush = new AndroidJavaClass ("jp.co.dortedor.sdk.CyPushAPI");
 		return cypush.CallStatic<bool> ("isEnableNotificationDialog");
 	}
 

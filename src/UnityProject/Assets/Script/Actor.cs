@@ -202,7 +202,7 @@ public class Actor : MonoBehaviour {
                 if ((parentSize.x / 6 * 8) >= actorRectTraComponent.anchoredPosition.x)
                 {
                     actorRectTraComponent.anchoredPosition3D = new Vector3(
-                        actorRectTraComponent.anchoredPosition.x + (parentSize.y / 6 / (10 * moveSpeed)) * (Time.deltaTime * 30f),
+                        actorRectTraComponent.anchoredPosition.x + (parentSize.x / 6 / (10 * moveSpeed)) * (Time.deltaTime * 30f),
                         actorRectTraComponent.anchoredPosition.y, 0);
                 }
                 else
@@ -215,7 +215,7 @@ public class Actor : MonoBehaviour {
                 if ((parentSize.x / 6 * -8) <= actorRectTraComponent.anchoredPosition.x)
                 {
                     actorRectTraComponent.anchoredPosition3D = new Vector3(
-                        actorRectTraComponent.anchoredPosition.x - (parentSize.y / 6 / (10 * moveSpeed)) * (Time.deltaTime * 30f),
+                        actorRectTraComponent.anchoredPosition.x - (parentSize.x / 6 / (10 * moveSpeed)) * (Time.deltaTime * 30f),
                         actorRectTraComponent.anchoredPosition.y, 0);
                 }
                 else

@@ -111,7 +111,7 @@ public class NinjaAttackPos : AttackPos
 
 		switch (dir) {
 		case DIR.DOWN:
-			for (int i = (int)y; i >= 0; i--) {
+			for (int i = (int)y; i > 0; i--) {
 				list.Add (new Vector2(x, i));
 			}
 			break;

@@ -30,7 +30,7 @@ namespace Garvevik
 			Vector3 wPos = Camera.main.ScreenToWorldPoint (mouse_pos);
 		
 			//カーソルをドラッグしてきたら
-			if (Input.GetMouseButton (0) && currentPos.x != wPos.x) {
+			if (Input.GetMouseButton (0) && (currentPos.x != wPos.x || currentPos.y != wPos.y)) {
 				On ();
 				currentPos = wPos;
 			} else if (Input.GetMouseButton (0)) {

@@ -127,7 +127,7 @@ namespace Garvevik
 				} else {
 					StartCoroutine(coPostLineMessageOrImageAndroidNative(null, filename));
 				}
-			} else {
+			} else if(text != null) {
 				Application.OpenURL("http://line.me/R/msg/text/?" + WWW.EscapeURL(text));
 			}
 		}
@@ -144,13 +144,13 @@ namespace Garvevik
 					intent.Call<AndroidJavaObject>("putExtra", new object[]{"android.intent.extra.TEXT", message});
 				} else if(imagePath != null) {
 					intent.Call<AndroidJavaObject>("setType", new object[]{"image/png"});
-					AndroidJavaClass uri = new AndroidJavaClass("android.net.Uri");
-					AndroidJavaObject file = new AndroidJavaObject("java.io.File", new object[]{imagePath});
+					using AndroidJavaClass uri = new AndroidJavaClass("android.net.Uri");
+					using AndroidJavaObject file = new AndroidJavaObject("java.io.File", new object[]{imagePath});
 					intent.Call<AndroidJavaObject>("putExtra", new object[]{"android.intent.extra.STREAM", uri.CallStatic<AndroidJavaObject>("fromFile", new object[]{file})});
 				} else{
 					yield break;
 				}
-				AndroidJavaObject chooser = intent.CallStatic<AndroidJavaObject>("createChooser", new object[]{intent, string.Empty});
+				using AndroidJavaObject chooser = intent.CallStatic<AndroidJavaObject>("createChooser", new object[]{intent, string.Empty});
 				chooser.Call<AndroidJavaObject>("putExtra", new object[]{"android.intent.extra.EXTRA_INITIAL_INTENTS", intent});
 				t_currentActivity.Call("startActivity", new object[]{chooser});
 			}
@@ -265,11 +265,11 @@ namespace Garvevik
 					intent.Call<AndroidJavaObject>("putExtra", new object[]{"android.intent.extra.TEXT", message});
 				}
 				if(imagePath != null) {
-					AndroidJavaClass uri = new AndroidJavaClass("android.net.Uri");
-					AndroidJavaObject file = new AndroidJavaObject("java.io.File", new object[]{imagePath});
+					using AndroidJavaClass uri = new AndroidJavaClass("android.net.Uri");
+					using AndroidJavaObject file = new AndroidJavaObject("java.io.File", new object[]{imagePath});
 					intent.Call<AndroidJavaObject>("putExtra", new object[]{"android.intent.extra.STREAM", uri.CallStatic<AndroidJavaObject>("fromFile", new object[]{file})});
 				}
-				AndroidJavaObject chooser = intent.CallStatic<AndroidJavaObject>("createChooser", new object[]{intent, string.Empty});
+				using AndroidJavaObject chooser = intent.CallStatic<AndroidJavaObject>("createChooser", new object[]{intent, string.Empty});
 				chooser.Call<AndroidJavaObject>("putExtra", new object[]{"android.intent.extra.EXTRA_INITIAL_INTENTS", intent});
 				t_currentActivity.Call("startActivity", new object[]{chooser});
 			}

@@ -70,10 +70,10 @@ namespace Garvevik
 		public static SoundMode GetSilentModeRealtime()
         {
 			SoundMode mode = SoundMode.NORMAL;
-            AndroidJavaClass garlicClass = new AndroidJavaClass("jp.co.dortedor.chogeplugin.Bridge");     //JavaClassを生成
+            using AndroidJavaClass garlicClass = new AndroidJavaClass("jp.co.dortedor.chogeplugin.Bridge");     //JavaClassを生成
             garlicClass.CallStatic("Init", SingletonMonoBehaviour<MuteModeListener>.Instance.gameObject.name, "OnRingerModeChanged", "OnHeadsetModeChanged");
-            AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-            AndroidJavaObject ca = up.GetStatic<AndroidJavaObject>("currentActivity");  //UnityのActivityを取得
+            using AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+            using AndroidJavaObject ca = up.GetStatic<AndroidJavaObject>("currentActivity");  //UnityのActivityを取得
             mode = (SoundMode)garlicClass.CallStatic<int>("GetCurrentRingerModeRealtime", new object[]{ca});
 			return mode;
 		}

@@ -71,7 +71,7 @@ namespace Garvevik
 			Dictionary<string, string> headers = new Dictionary<string, string>();
 			headers.Add("Content-Type", "application/json");
 			headers.Add("X-Garvevik-Secret", secret ?? "");
-			WWW www = new WWW(url, Encoding.UTF8.GetBytes(Json.Serialize(json)), headers);
+			using WWW www = new WWW(url, Encoding.UTF8.GetBytes(Json.Serialize(json)), headers);
 			yield return www;
 
 			IDictionary answer = Json.Deserialize(www.text) as IDictionary;
