@@ -7,9 +7,9 @@ namespace Game.Tests
 	public class EnemyTests
 	{
 		/// Stage 1-1 with its rows replaced (frame,dir,lane,type), played with the given commands.
-		public static Launch Fight(string rows, string gimmicks = "")
+		public static Launch Fight(string rows, string gimmicks = "", int seed = 1)
 		{
-			var game = new Launch("Stage", stage: "1-1");
+			var game = new Launch("Stage", stage: "1-1", seed: seed);
 			GameManager gm = Object.FindObjectOfType<GameManager>();
 			gm.stageText[0] = new TextAsset(rows);
 			gm.stageGimickText[0] = new TextAsset(gimmicks);

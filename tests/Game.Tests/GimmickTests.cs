@@ -8,7 +8,7 @@ namespace Game.Tests
 		static A_Player Slime { get { return Object.FindObjectOfType<A_Player>(); } }
 
 		/// A stage whose one knight comes too late to matter, with the gimmick rows given (x,y,dir,type).
-		static Launch On(string gimmicks, string rows = "3000,2,1,2") { return EnemyTests.Fight(rows, gimmicks); }
+		static Launch On(string gimmicks, string rows = "3000,2,1,2", int seed = 1) { return EnemyTests.Fight(rows, gimmicks, seed); }
 
 		/// Flicks the slime to a cell, x first; gives what was printed on the way.
 		static string Walk(Launch game, Vector2 to)
@@ -139,10 +139,7 @@ namespace Game.Tests
 			var seen = new System.Collections.Generic.HashSet<Vector2>();
 			for (int seed = 1; seed <= 8; seed++)
 			{
-				var game = new Launch("Stage", stage: "1-1", seed: seed);
-				Object.FindObjectOfType<GameManager>().stageText[0] = new TextAsset("3000,2,1,2");
-				Object.FindObjectOfType<GameManager>().stageGimickText[0] = new TextAsset("1,1,0,8");
-				game.Run("wait 2.1");
+				var game = On("1,1,0,8", seed: seed);
 				Walk(game, new Vector2(1, 1));
 				game.Run("wait 12.2");
 				seen.Add(Object.FindObjectOfType<Ove>().GetNowUvPos());
