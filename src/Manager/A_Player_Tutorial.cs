@@ -255,7 +255,7 @@ public class A_Player_Tutorial : A_Player {
 			auraImage.color = new Color (0.85f, 1.00f, 0.85f, 1.0f);
 			auraAnimator.Play(Animator.StringToHash("AuraEffect"),-1,0);
 		} else if (ActorNowToGimickCollision (GIMICKTYPE.OVE)) {
-			SingletonMonoBehaviour<SoundPlayer>.Instance.PlaySE (14);
+			SingletonMonoBehaviour<SoundPlayer>.Instance.PlaySE ((int)E_SE.HUGE);
 			gimickList [0].SetFlg (false);
 			SystemManagerSingleton.getOveFlg = true;
 			auraImage.color = new Color (1f, 1f, 1f, 1.0f);

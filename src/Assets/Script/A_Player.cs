@@ -480,7 +480,7 @@ public class A_Player : Actor
         }
         else if (ActorNowToGimickCollision(GIMICKTYPE.OVE))
         {
-            SingletonMonoBehaviour<SoundPlayer>.Instance.PlaySE(14);
+            SingletonMonoBehaviour<SoundPlayer>.Instance.PlaySE((int)E_SE.HUGE);
             gimickList.Find(g => g.GetType() == GIMICKTYPE.OVE && g.GetNowUvPos() == nowUvPos && g.GetFlg()).SetFlg(false);
             SystemManagerSingleton.getOveFlg = true;
             auraImage.color = new Color(0.9f, 0.9f, 1f, 1);

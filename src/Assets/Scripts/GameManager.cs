@@ -379,7 +379,7 @@ public class GameManager : MonoBehaviour
 	}
 	#endregion
 
-	#region Upadtepuause
+	#region UpdatePause
 	/// <summary>
 	/// Updateのポーズ時の処理
 	/// </summary>
@@ -707,7 +707,7 @@ public class GameManager : MonoBehaviour
 					}
 					else
 					{
-						randPos = (int) UnityEngine.Random.Range(1,7);
+						randPos = UnityEngine.Random.Range(1,7);
 					}
 					break;
 				default:
@@ -719,7 +719,7 @@ public class GameManager : MonoBehaviour
 					else
 					{
 						dir = (DIR) UnityEngine.Random.Range(1,5);
-						randPos = (int) UnityEngine.Random.Range(1,7);
+						randPos = UnityEngine.Random.Range(1,7);
 					}
 					break;
 				}
@@ -742,7 +742,7 @@ public class GameManager : MonoBehaviour
 						{
 							//忍者以外ならランダム
 							dir =(DIR)UnityEngine.Random.Range (1, 5);				//左右上下
-							randPos =(int)UnityEngine.Random.Range (1, 7);			//線上座標
+							randPos =UnityEngine.Random.Range (1, 7);			//線上座標
 
 						}
 						//忍者ならちゃんと全配置場所設置可能かチェック
@@ -821,14 +821,14 @@ public class GameManager : MonoBehaviour
 		int randPos = 0;
 		if (endlessSetting [selectStageNo].stopHormingTime < timer || !forceBatting)
 		{
-			int intX = (int)UnityEngine.Random.Range (1, 5);
-			int intY = (int)UnityEngine.Random.Range (1, 4);
+			int intX = UnityEngine.Random.Range (1, 5);
+			int intY = UnityEngine.Random.Range (1, 4);
 			randPos = (intX * 100) + intY;
 
 			switch (intX)
 			{
 			case 1:	//左上
-				if (((int)UnityEngine.Random.Range (1, 3)) < 2)			//右
+				if (UnityEngine.Random.Range (1, 3) < 2)			//右
 				{
 					dir = DIR.RIGHT;
 				}
@@ -838,7 +838,7 @@ public class GameManager : MonoBehaviour
 				}
 				break;
 			case 2:	//右上
-				if (((int)UnityEngine.Random.Range (1, 3)) < 2)			//左
+				if (UnityEngine.Random.Range (1, 3) < 2)			//左
 				{
 					dir = DIR.LEFT;
 				}
@@ -848,7 +848,7 @@ public class GameManager : MonoBehaviour
 				}
 				break;
 			case 3:	//右下
-				if (((int)UnityEngine.Random.Range (1, 3)) < 2)			//右
+				if (UnityEngine.Random.Range (1, 3) < 2)			//右
 				{
 					dir = DIR.RIGHT;
 				}
@@ -858,7 +858,7 @@ public class GameManager : MonoBehaviour
 				}
 				break;
 			case 4:	//左下
-				if (((int)UnityEngine.Random.Range (1, 3)) < 2)			//左
+				if (UnityEngine.Random.Range (1, 3) < 2)			//左
 				{
 					dir = DIR.LEFT;
 				}
@@ -936,7 +936,7 @@ public class GameManager : MonoBehaviour
 	}
 	#endregion
 
-	#region BatingCheck
+	#region BattingCheck
 	//リスポーン地点がかぶらないか
 	bool BattingCheck(DIR dir, int uv)
 	{
@@ -1061,7 +1061,7 @@ public class GameManager : MonoBehaviour
 	}
 	#endregion
 
-	#region EnemyInstanriate
+	#region EnemyInstantiate
 	/// <summary>
 	/// enemyのプレファブを生成し、必要な初期化を行う。
 	/// </summary>
@@ -1179,7 +1179,7 @@ public class GameManager : MonoBehaviour
 	}
 	#endregion
 
-	#region AttackInstanriate
+	#region AttackEffectInstantiate
 	/// <summary>
 	/// 攻撃判定のプレファブの生成
 	/// </summary>
@@ -1327,7 +1327,7 @@ public class GameManager : MonoBehaviour
             {
                 if(SystemManagerSingleton.stageClearFlg)
                 {
-                    SingletonMonoBehaviour<SoundPlayer>.Instance.PlaySE(40);
+                    SingletonMonoBehaviour<SoundPlayer>.Instance.PlaySE((int)SEID.se_gameclear);
                     isResultSoundPlayed = true;
                 }
             }
@@ -1411,7 +1411,7 @@ public class GameManager : MonoBehaviour
 	}
 	#endregion
 
-	#region EnemyParrentSet
+	#region EnemyParentSet
 	void EnemyParentSet(ACTORTYPE type, DIR dir, int uv, int num)
 	{
 		int pareId = 0;

@@ -44,7 +44,7 @@ public class Ove : GimickBase
         {
             if (alpha != 0)
             {
-                SingletonMonoBehaviour<SoundPlayer>.Instance.PlaySE(14);
+                SingletonMonoBehaviour<SoundPlayer>.Instance.PlaySE((int)E_SE.HUGE);
                 alpha = 0;
                 imageComponent.color = new Color(1f, 1f, 1f, alpha);
             }

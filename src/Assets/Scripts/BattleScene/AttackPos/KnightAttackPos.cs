@@ -139,22 +139,22 @@ public class KnightAttackPos : AttackPos {
 		base.AttackSetted ();
 		switch (dir) {
 		case DIR.DOWN:
-			rect.anchoredPosition3D = ConvertPosition ((Vector2)new Vector3 (uv, 6, 0));
+			rect.anchoredPosition3D = ConvertPosition (new Vector2 (uv, 6));
 			rect.localScale = new Vector3 (1, 1, 1);
 			rect.Rotate (0, 0, 90);
 			break;
 		case DIR.UP:
-			rect.anchoredPosition3D = ConvertPosition ((Vector2)new Vector3 (uv, 1, 0));
+			rect.anchoredPosition3D = ConvertPosition (new Vector2 (uv, 1));
 			rect.localScale = new Vector3 (1, 1, 1);
 			rect.Rotate (0, 0, 270);
 			break;
 		case DIR.RIGHT:
-			rect.anchoredPosition3D = ConvertPosition ((Vector2)new Vector3 (1, uv,0));
+			rect.anchoredPosition3D = ConvertPosition (new Vector2 (1, uv));
 			rect.localScale = new Vector3 (1, 1, 1);
 			rect.Rotate (0, 0, 180);
 			break;
 		case DIR.LEFT:
-			rect.anchoredPosition3D = ConvertPosition ((Vector2)new Vector3 (6, uv,0));
+			rect.anchoredPosition3D = ConvertPosition (new Vector2 (6, uv));
 			rect.localScale = new Vector3 (1, 1, 1);
 			rect.Rotate(0,0,0);
 			break;
