@@ -5,7 +5,6 @@ public class FingerLeft:MonoBehaviour{
 
 	public Animator anim;
 
-	public FingerLeft () {}
 
 	void Start(){
 		

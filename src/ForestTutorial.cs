@@ -9,7 +9,6 @@ public class ForestTutorial:MonoBehaviour{
 	int counter1;
 	int counter2;
 
-	public ForestTutorial () {}
 
 	void Start () {
 	}

@@ -8,7 +8,6 @@ public class SlimeDouble:MonoBehaviour{
 	public GameObject finger;
 	bool moved;
 
-	public SlimeDouble () {}
 
 	void Start(){
 		rect.anchoredPosition3D = new Vector3(0,0);

@@ -8,7 +8,6 @@ public class SlimeLeft:MonoBehaviour{
 	public GameObject finger;
 	bool moved;
 
-	public SlimeLeft () {}
 
 	void Start(){
 

@@ -7,7 +7,6 @@ public class SlimeRight:MonoBehaviour{
 	public GameObject finger;
 	bool moved;
 
-	public SlimeRight () {}
 
 	void Start(){
 

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 
 public class TutorialAYes:MonoBehaviour{
 	
-	public TutorialAYes () {}
 
 	void Start () {
 		
