@@ -494,10 +494,10 @@ public class A_Bomb : Actor
 
 
         //現在地と過去地点の距離
-        Vector2 tmp1 = new Vector2(Mathf.Abs(nowUvPos.x - pastUvPos.x), Mathf.Abs(nowUvPos.y - pastUvPos.y));
+        Vector2 pastDistance = new Vector2(Mathf.Abs(nowUvPos.x - pastUvPos.x), Mathf.Abs(nowUvPos.y - pastUvPos.y));
 
         //現在地と移動先の距離
-        Vector2 tmp2 = new Vector2(Mathf.Abs(nowUvPos.x - destUvPos.x), Mathf.Abs(nowUvPos.y - destUvPos.y));
+        Vector2 destDistance = new Vector2(Mathf.Abs(nowUvPos.x - destUvPos.x), Mathf.Abs(nowUvPos.y - destUvPos.y));
 
         //判定対象地点
         Vector2 past = new Vector2();
@@ -540,7 +540,7 @@ public class A_Bomb : Actor
             dest.y = 6;
         }
 
-        if (tmp1.x < tmp2.x || tmp1.y < tmp2.y)
+        if (pastDistance.x < destDistance.x || pastDistance.y < destDistance.y)
         {
             //現在地から過去地点の範囲内に攻撃があったら判定をとる
             if (attackMgr.GetAttackingFlag()[((int)past.y - 1) * 6 + ((int)past.x - 1)] == true)
@@ -548,7 +548,7 @@ public class A_Bomb : Actor
                 uv = new Vector2(past.x, past.y);
             }
         }
-        else if (tmp1.x > tmp2.x || tmp1.y > tmp2.y)
+        else if (pastDistance.x > destDistance.x || pastDistance.y > destDistance.y)
         {
             //現在地から目的地に攻撃があったら判定をとる
             if (attackMgr.GetAttackingFlag()[((int)dest.y - 1) * 6 + ((int)dest.x - 1)] == true)
