@@ -18,7 +18,7 @@ public class A_Witch_Tutorial:Actor{
 		if(moveStatus == MOVESTATUS.INWORK){
 			InWork();
 			PlayInAnimation();
-		}else if(moveStatus == MOVESTATUS.WAIT && attackStatus == ATTACKSTATUS.NEUTRAL){
+		}else if(moveStatus == MOVESTATUS.WAIT && attackStatus == ATTACKSTATUS.NONE){
 			attackStatus = ATTACKSTATUS.CHARGE;
 			PlayChargeAnimation();
 			waitStartFrame = timer;

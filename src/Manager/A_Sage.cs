@@ -20,7 +20,7 @@ public class A_Sage : Actor {
 		if (moveStatus == MOVESTATUS.INWORK) {
 			InWork ();
 			PlayInAnimation ();
-		}	else if (moveStatus == MOVESTATUS.WAIT && attackStatus == ATTACKSTATUS.INIT) {
+		}	else if (moveStatus == MOVESTATUS.WAIT && attackStatus == ATTACKSTATUS.NONE) {
 			attackStatus = ATTACKSTATUS.CHARGE;
 			PlayChargeAnimation ();
 			waitStartFrame = timer;

@@ -28,7 +28,7 @@ public class A_Archer : Actor {
             InWork();
             PlayInAnimation();
         }
-        else if (moveStatus == MOVESTATUS.WAIT&&attackStatus == ATTACKSTATUS.NOTHING ) {
+        else if (moveStatus == MOVESTATUS.WAIT&&attackStatus == ATTACKSTATUS.NONE ) {
             attackStatus = ATTACKSTATUS.CHARGE;
             PlayChargeAnimation();
             waitStartFrame = timer;
