@@ -26,9 +26,9 @@ public class CyPush : MonoBehaviour
 	//スケジュール通知
 	public void ScheduleLocalNotification (string text, DateTime date, string label, int notificationId)
 	{
-		long date2 = (long)(date.ToUniversalTime () - UNIX_EPOCH).TotalSeconds;
+		long unixTime = (long)(date.ToUniversalTime () - UNIX_EPOCH).TotalSeconds;
 		if (cypushBridge != null) {
-			cypushBridge.Call ("scheduleLocalNotification", text, date2, label, notificationId);
+			cypushBridge.Call ("scheduleLocalNotification", text, unixTime, label, notificationId);
 		}
 	}
 	

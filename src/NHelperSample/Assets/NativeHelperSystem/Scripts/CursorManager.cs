@@ -15,7 +15,7 @@ namespace Garvevik
 		//カメラから"プレイヤーの位置"と"エフェクトするオブジェクトの位置"の差分が5だったためpostZにいれている。
 		private float posZ = 5f;
 		//ShurinkRing(シュリンクリング)のエフェクトの持続時間に合わせた値。
-		private float effectDurtion = 2.3f;
+		private float effectDuration = 2.3f;
 
 		// Update is called once per frame
 		void Update ()
@@ -37,7 +37,7 @@ namespace Garvevik
 				//パーティクルカラーの設定
 				targetEffect.GetComponent<ParticleSystem>().startColor = ParticleColor;
 				//エフェクトの持続時間(2.3秒間のparticle)を超えたら、エフェクトのオブジェクトを廃棄する。
-				UnityEngine.Object.Destroy (targetEffect, effectDurtion);//2.3秒間
+				UnityEngine.Object.Destroy (targetEffect, effectDuration);//2.3秒間
 			}
 		}
 	}

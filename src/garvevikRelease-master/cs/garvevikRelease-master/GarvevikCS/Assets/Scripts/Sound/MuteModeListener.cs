@@ -16,8 +16,8 @@ namespace Garvevik
 		
 		private void Init ()
 		{
-            AndroidJavaClass garlic = new AndroidJavaClass("jp.co.dortedor.chogeplugin.Bridge");     //JavaClassを生成
-            garlic.CallStatic("Init", SingletonMonoBehaviour<MuteModeListener>.Instance.gameObject.name, "OnRingerModeChanged", "OnHeadsetModeChanged");
+            AndroidJavaClass bridgeClass = new AndroidJavaClass("jp.co.dortedor.chogeplugin.Bridge");     //JavaClassを生成
+            bridgeClass.CallStatic("Init", SingletonMonoBehaviour<MuteModeListener>.Instance.gameObject.name, "OnRingerModeChanged", "OnHeadsetModeChanged");
             AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
             AndroidJavaObject ca = up.GetStatic<AndroidJavaObject>("currentActivity");  //UnityのActivityを取得
 			
@@ -58,11 +58,11 @@ namespace Garvevik
         {
 			bool isSilentMode = false;
             int res = 0;
-            AndroidJavaClass garlicClass = new AndroidJavaClass("jp.co.dortedor.chogeplugin.Bridge");     //JavaClassを生成
-            garlicClass.CallStatic("Init", SingletonMonoBehaviour<MuteModeListener>.Instance.gameObject.name, "OnRingerModeChanged", "OnHeadsetModeChanged");
+            AndroidJavaClass bridgeClass = new AndroidJavaClass("jp.co.dortedor.chogeplugin.Bridge");     //JavaClassを生成
+            bridgeClass.CallStatic("Init", SingletonMonoBehaviour<MuteModeListener>.Instance.gameObject.name, "OnRingerModeChanged", "OnHeadsetModeChanged");
             AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
             AndroidJavaObject ca = up.GetStatic<AndroidJavaObject>("currentActivity");  //UnityのActivityを取得
-            res = garlicClass.CallStatic<int>("GetRingerMode", new object[]{ca});
+            res = bridgeClass.CallStatic<int>("GetRingerMode", new object[]{ca});
 			isSilentMode = (res == 0 || res ==1 ? true : false);
 			return isSilentMode;
 		}
@@ -70,11 +70,11 @@ namespace Garvevik
 		public static SoundMode GetSilentModeRealtime()
         {
 			SoundMode mode = SoundMode.NORMAL;
-            using AndroidJavaClass garlicClass = new AndroidJavaClass("jp.co.dortedor.chogeplugin.Bridge");     //JavaClassを生成
-            garlicClass.CallStatic("Init", SingletonMonoBehaviour<MuteModeListener>.Instance.gameObject.name, "OnRingerModeChanged", "OnHeadsetModeChanged");
+            using AndroidJavaClass bridgeClass = new AndroidJavaClass("jp.co.dortedor.chogeplugin.Bridge");     //JavaClassを生成
+            bridgeClass.CallStatic("Init", SingletonMonoBehaviour<MuteModeListener>.Instance.gameObject.name, "OnRingerModeChanged", "OnHeadsetModeChanged");
             using AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
             using AndroidJavaObject ca = up.GetStatic<AndroidJavaObject>("currentActivity");  //UnityのActivityを取得
-            mode = (SoundMode)garlicClass.CallStatic<int>("GetCurrentRingerModeRealtime", new object[]{ca});
+            mode = (SoundMode)bridgeClass.CallStatic<int>("GetCurrentRingerModeRealtime", new object[]{ca});
 			return mode;
 		}
 		
@@ -112,11 +112,11 @@ namespace Garvevik
         public static MuteModeListener.HeadsetMode CheckHeadsetMode()
         {
 			MuteModeListener.HeadsetMode mode = MuteModeListener.HeadsetMode.IN;
-            AndroidJavaClass garlicClass = new AndroidJavaClass("jp.co.dortedor.chogeplugin.Bridge");     //JavaClassを生成
-            garlicClass.CallStatic("Init", SingletonMonoBehaviour<MuteModeListener>.Instance.gameObject.name, "OnRingerModeChanged", "OnHeadsetModeChanged");
+            AndroidJavaClass bridgeClass = new AndroidJavaClass("jp.co.dortedor.chogeplugin.Bridge");     //JavaClassを生成
+            bridgeClass.CallStatic("Init", SingletonMonoBehaviour<MuteModeListener>.Instance.gameObject.name, "OnRingerModeChanged", "OnHeadsetModeChanged");
             AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
             AndroidJavaObject ca = up.GetStatic<AndroidJavaObject>("currentActivity");  //UnityのActivityを取得
-            mode = (HeadsetMode)garlicClass.CallStatic<int>("GetHeadsetMode", new object[]{ca});
+            mode = (HeadsetMode)bridgeClass.CallStatic<int>("GetHeadsetMode", new object[]{ca});
 			return mode;
 		}
 		
