@@ -17,13 +17,13 @@ public class MyTwitterShare : MonoBehaviour {
 		}
 		isClicked = true;
 
-        SingletonMonoBehaviour<SoundPlayer>.Instance.PlaySE(6);
+        SingletonMonoBehaviour<SoundPlayer>.Instance.PlaySE((int)SEID.se_button);
         StartCoroutine("delay");
 		Invoke ("ReleaseTwitterClicked", 2.0f);
     }
 
     IEnumerator delay() {
-        SingletonMonoBehaviour<SoundPlayer>.Instance.PlaySE(6);
+        SingletonMonoBehaviour<SoundPlayer>.Instance.PlaySE((int)SEID.se_button);
         yield return new WaitForSeconds(0.2f);
 		SingletonMonoBehaviour<SystemManagerSingleton>.Instance.ActualRelease("喃喃自语的史莱姆", 100);
 

@@ -11,10 +11,10 @@ public class BattleBGM : MonoBehaviour {
             switch (SystemManagerSingleton.stageNo)
             {
                 case 7:
-                    SoundPlayer.Instance.PlayBGMFade(1, Mathf.Epsilon);
+                    SoundPlayer.Instance.PlayBGMFade((int)SoundPlayer.BGM.Boss, Mathf.Epsilon);
                     break;
                 default:
-                    SoundPlayer.Instance.PlayBGMFade(0, Mathf.Epsilon);
+                    SoundPlayer.Instance.PlayBGMFade((int)SoundPlayer.BGM.Game1, Mathf.Epsilon);
                     break;
             }
         }
@@ -22,9 +22,9 @@ public class BattleBGM : MonoBehaviour {
         {
             // Tutorial BGM
             if (Application.loadedLevelName == "Stage")
-                SoundPlayer.Instance.PlayBGMFade(12, Mathf.Epsilon);
+                SoundPlayer.Instance.PlayBGMFade((int)SoundPlayer.BGM.Tutorial, Mathf.Epsilon);
             else if (Application.loadedLevelName == "TutorialA")
-                SoundPlayer.Instance.PlayBGMFade(12, Mathf.Epsilon);
+                SoundPlayer.Instance.PlayBGMFade((int)SoundPlayer.BGM.Tutorial, Mathf.Epsilon);
         }
     }
 }

@@ -4,7 +4,7 @@ public class MenuBGM : MonoBehaviour {
 
     // Use this for initialization
     void Start () {
-        SoundPlayer.Instance.PlayBGMFade(2, Mathf.Epsilon);
+        SoundPlayer.Instance.PlayBGMFade((int)SoundPlayer.BGM.Operation, Mathf.Epsilon);
     }
 	
 	// Update is called once per frame

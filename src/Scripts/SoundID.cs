@@ -2,7 +2,7 @@
 
 public enum SEID { se_NONE = 0, se_button = 6, se_gameclear = 40 }
 
-public enum BGMID { bgm_none = -1, bgm_faded = 12 }
+public enum BGMID { bgm_none = -1, bgm_tutorial = 12 }
 
 public enum E_SE { CHEERSE = 10, HUGE = 14 }
 

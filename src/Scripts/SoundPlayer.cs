@@ -27,7 +27,7 @@ public class SoundPlayer : SingletonMonoBehaviour<SoundPlayer>
     public List<GameObject> seClip;
 
     public enum BgmFade { Idol, Out, In }
-    public enum BGM { Game1 = 0, Boss = 1, Operation = 2, CollabortionSEGame = 12 }
+    public enum BGM { Game1 = 0, Boss = 1, Operation = 2, Tutorial = 12 }
     public int BGMIndexInPlaying = -1;
 
     public SoundVolume volume;

@@ -325,7 +325,7 @@ public class TutorialManagerC : MonoBehaviour  ,TapAreaInterface
 			SystemManagerSingleton.playerPauseFlag = false;
 			SystemManagerSingleton.stageClearFlg = true;
 			SystemManagerSingleton.isTutorial = false;
-			SingletonMonoBehaviour<SoundPlayer>.Instance.FadeBGMTime ( (int)BGMID.bgm_faded, SoundPlayer.BgmFade.Out, 0.1f );
+			SingletonMonoBehaviour<SoundPlayer>.Instance.FadeBGMTime ( (int)BGMID.bgm_tutorial, SoundPlayer.BgmFade.Out, 0.1f );
 			SingletonMonoBehaviour<SoundPlayer>.Instance.PlaySE ((int)SEID.se_gameclear);
 			gameFinishedPanel.SetActive(true);
 			msgBox.SetActive(false);

@@ -26,11 +26,11 @@ public class StageBack : MonoBehaviour {
 				SingletonMonoBehaviour<SoundPlayer>.Instance.PlaySE (8);
 				tutorialCloseButton.onClick.Invoke ();
 			} else if (readyPanel.gameObject.activeSelf) {
-				SingletonMonoBehaviour<SoundPlayer>.Instance.PlaySE (6);
+				SingletonMonoBehaviour<SoundPlayer>.Instance.PlaySE ((int)SEID.se_button);
 				MoveScene ("StageSelect");
 			} else if (resultPanel.gameObject.activeSelf == false && gameFinishedPanel.gameObject.activeSelf == false) {
 				if (pauseMenuPanel.gameObject.activeSelf) {
-					SingletonMonoBehaviour<SoundPlayer>.Instance.PlaySE (6);
+					SingletonMonoBehaviour<SoundPlayer>.Instance.PlaySE ((int)SEID.se_button);
 					continueKeepButton.onClick.Invoke ();
 				} else if (pauseButton.gameObject.activeSelf) {
 					SingletonMonoBehaviour<SoundPlayer>.Instance.PlaySE (7);
@@ -40,7 +40,7 @@ public class StageBack : MonoBehaviour {
 				SingletonMonoBehaviour<SoundPlayer>.Instance.PlaySE (8);
 				closeMovieConfingPanelButton.onClick.Invoke ();
             }else {
-				SingletonMonoBehaviour<SoundPlayer>.Instance.PlaySE (6);
+				SingletonMonoBehaviour<SoundPlayer>.Instance.PlaySE ((int)SEID.se_button);
 				MoveScene ("StageSelect");
 			}
 		}

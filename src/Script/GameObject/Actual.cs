@@ -22,7 +22,7 @@ public class Actual : MonoBehaviour
     }
 
 	IEnumerator delay(){
-		SingletonMonoBehaviour<SoundPlayer>.Instance.PlaySE (6);
+		SingletonMonoBehaviour<SoundPlayer>.Instance.PlaySE ((int)SEID.se_button);
 		yield return new WaitForSeconds (0.2f);
 		if (SingletonMonoBehaviour<Garvevik.SocialManager>.Instance.isLogin == false) {
 			SingletonMonoBehaviour<Garvevik.SocialManager>.Instance.Login (isSuccessed => {

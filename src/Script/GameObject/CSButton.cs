@@ -29,7 +29,7 @@ public class CSButton : MonoBehaviour
     }
 
 	IEnumerator delay(){
-		SingletonMonoBehaviour<SoundPlayer>.Instance.PlaySE (6);
+		SingletonMonoBehaviour<SoundPlayer>.Instance.PlaySE ((int)SEID.se_button);
 		yield return new WaitForSeconds (0.2f);
 		entry_id = WWW.EscapeURL (SystemManagerSingleton.userID+"");
 		entry_model = WWW.EscapeURL (SystemInfo.deviceModel);

@@ -19,7 +19,7 @@ public class CloseTutorialButton : MonoBehaviour,IPointerDownHandler {
 		SystemManagerSingleton.isTutorial = false;
 		tutorial.SetActive (false);
 				SingletonMonoBehaviour<SoundPlayer>.Instance.FadeBGMTime (
-					(int)SoundPlayer.BGM.CollabortionSEGame, 
+					(int)SoundPlayer.BGM.Tutorial, 
 					SoundPlayer.BgmFade.Out,
 					0.05f, 0);
 				if (pausePanel.activeSelf) {

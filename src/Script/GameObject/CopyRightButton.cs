@@ -21,7 +21,7 @@ public class CopyRightButton : MonoBehaviour {
 	}
 
 	IEnumerator delay(){
-		SingletonMonoBehaviour<SoundPlayer>.Instance.PlaySE (6);
+		SingletonMonoBehaviour<SoundPlayer>.Instance.PlaySE ((int)SEID.se_button);
 		yield return new WaitForSeconds (0.2f);
 		if (Application.internetReachability != NetworkReachability.NotReachable) {
 			Application.OpenURL (ServerManager.GetCopyRightURL());

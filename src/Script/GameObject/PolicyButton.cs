@@ -18,7 +18,7 @@ public class PolicyButton : MonoBehaviour {
 	}
 
 	IEnumerator delay(){
-		SingletonMonoBehaviour<SoundPlayer>.Instance.PlaySE (6);
+		SingletonMonoBehaviour<SoundPlayer>.Instance.PlaySE ((int)SEID.se_button);
 		yield return new WaitForSeconds (0.2f);
 		if (Application.internetReachability != NetworkReachability.NotReachable) {
 			Application.OpenURL (ServerManager.GetKiyakuURL());

@@ -40,7 +40,7 @@ public class ReviewButton : MonoBehaviour
 
 
 	IEnumerator delay(){
-		SingletonMonoBehaviour<SoundPlayer>.Instance.PlaySE (6);
+		SingletonMonoBehaviour<SoundPlayer>.Instance.PlaySE ((int)SEID.se_button);
 		yield return new WaitForSeconds (0.2f);
 		ServerAPI.GetReviewURL ( new ServerManager.Response ( CallBackReview ),new ServerManager.ResponseOnError(CallBackError));
 	}

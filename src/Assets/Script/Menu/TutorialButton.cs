@@ -24,7 +24,7 @@ public class TutorialButton : MonoBehaviour {
         SystemManagerSingleton.isTutorial = true;
         SingletonMonoBehaviour<SoundPlayer>.Instance.FadeBGMTime(0, SoundPlayer.BgmFade.Out, 0.05f, 0);
         SingletonMonoBehaviour<SoundPlayer>.Instance.FadeBGMTime(1, SoundPlayer.BgmFade.Out, 0.05f, 0);
-        SingletonMonoBehaviour<SoundPlayer>.Instance.PlayBGMFade(12, Mathf.Epsilon, -1, true);
+        SingletonMonoBehaviour<SoundPlayer>.Instance.PlayBGMFade((int)SoundPlayer.BGM.Tutorial, Mathf.Epsilon, -1, true);
         closeTutorial.sprite = closeSprite;
     }
 
