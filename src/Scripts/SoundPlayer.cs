@@ -113,19 +113,19 @@ public class SoundPlayer : SingletonMonoBehaviour<SoundPlayer>
                 BGMInfo info = kv.Value;
                 if (!SystemManagerSingleton.bgmFlg)
                 {
-                    info.BGMFadeFlag = 0;
+                    info.BGMFadeFlag = (int)BgmFade.Idol;
                     info.BGMsource.volume = 0;
                 }
                 switch (info.BGMFadeFlag)
                 {
-                    case 0: break;
-                    case 1:
+                    case (int)BgmFade.Idol: break;
+                    case (int)BgmFade.Out:
 
                         info.BGMsource.volume += info.BGMFadeCoef * Time.deltaTime;
                         if (info.BGMsource.volume <= info.BGMFadeVol)
                         {
                             info.BGMsource.volume = info.BGMFadeVol;
-                            info.BGMFadeFlag = 0;
+                            info.BGMFadeFlag = (int)BgmFade.Idol;
                             if (info.BGMsource.volume < Mathf.Epsilon)
                             {
 
@@ -134,13 +134,13 @@ public class SoundPlayer : SingletonMonoBehaviour<SoundPlayer>
                         }
                         break;
 
-                    case 2:
+                    case (int)BgmFade.In:
 
                         info.BGMsource.volume += info.BGMFadeCoef * Time.deltaTime;
                         if (info.BGMsource.volume >= info.BGMFadeVol)
                         {
                             info.BGMsource.volume = info.BGMFadeVol;
-                            info.BGMFadeFlag = 0;
+                            info.BGMFadeFlag = (int)BgmFade.Idol;
                         }
                         break;
                 }
@@ -166,7 +166,7 @@ public class SoundPlayer : SingletonMonoBehaviour<SoundPlayer>
         AudioSource bgmsource = SoundPlayer.instance.gameObject.AddComponent<AudioSource>();
         bgmsource.loop = true;
         bgmsource.clip = bgm;
-        int BGMFadeFlag = 0;
+        int BGMFadeFlag = (int)BgmFade.Idol;
         float BGMFadeVol = 1.0f;
         BGMInfoDict.Add(index, new BGMInfo(bgmsource, BGMFadeFlag, BGMFadeVol, bgm));
     }
@@ -208,7 +208,7 @@ public class SoundPlayer : SingletonMonoBehaviour<SoundPlayer>
                 }
                 info.BGMsource.loop = loop;
                 info.BGMsource.Play();
-                info.BGMFadeFlag = 2;
+                info.BGMFadeFlag = (int)BgmFade.In;
                 info.BGMFadeVol = vol;
                 info.BGMFadeCoef = (vol - info.BGMsource.volume) / time;
                 BGMlastPlayedTime = DateTime.Now.Ticks / 10000;
@@ -237,7 +237,7 @@ public class SoundPlayer : SingletonMonoBehaviour<SoundPlayer>
                 BGMInfo info = BGMInfoDict[index];
                 info.BGMsource.loop = loop;
                 info.BGMsource.PlayDelayed(time);
-                info.BGMFadeFlag = 0;
+                info.BGMFadeFlag = (int)BgmFade.Idol;
                 info.BGMsource.volume = vol;
                 info.BGMFadeVol = vol;
                 info.BGMFadeCoef = 1.0f;
